@@ -1,0 +1,23 @@
+using Newtonsoft.Json;
+using UnityEngine;
+
+/// <summary>
+/// Only type and isUnlocked are saved; the rest comes from inspector data.
+/// </summary>
+[System.Serializable]
+public class ResearchData
+{
+    [JsonProperty] public ResearchType type;
+
+    [JsonIgnore] public int researchPointsCost;
+
+    [JsonIgnore] public ResearchType[] dependencies;
+
+    [JsonIgnore] public string descriptionKey;
+
+    [JsonProperty] public bool isUnlocked;
+
+    [JsonIgnore] public bool isHidden;
+
+    [JsonIgnore] public Sprite icon;
+}
