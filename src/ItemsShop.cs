@@ -31,6 +31,7 @@ public static class ItemsShop
         {
             if (m_purchaseManager == null)
             {
+                m_purchaseManager = new StorePurchaseManager();
                 Initialize();
             }
 

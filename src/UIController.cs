@@ -32,6 +32,7 @@ public class UIController : MonoSingletone<UIController>
 	    rateGameAction.onRateNeeded += rateUsPanel.Show;
 
         ItemsShop.onPurchaseInit += purchasePanel.Show;
+        ItemsShop.onItemBuy += ShowPurchaseNotification;
     }
 
     private void OnDisable()
@@ -45,6 +46,7 @@ public class UIController : MonoSingletone<UIController>
 	    rateGameAction.onRateNeeded -= rateUsPanel.Show;
   
 	    ItemsShop.onPurchaseInit -= purchasePanel.Show;
+	    ItemsShop.onItemBuy -= ShowPurchaseNotification;
     }
 
     public void SwapToMainMenuFromMission()

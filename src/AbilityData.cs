@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class AbilityData
+{
+    public AbilityType type;
+    public float coolDown;
+}

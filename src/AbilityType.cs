@@ -1,0 +1,1 @@
+public enum AbilityType { EMP_STRIKE }

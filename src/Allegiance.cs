@@ -1,0 +1,1 @@
+public enum Allegiance { ALLY, ENEMY, NEUTRAL }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Confirmation for risky actions; it differs from ConfirmationPanel only in its look.
+/// </summary>
+public class CautionPanel : ConfirmationPanel
+{
+}

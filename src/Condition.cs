@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class Condition : MonoBehaviour
+{
+    public abstract bool Satisfied();
+}

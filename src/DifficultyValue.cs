@@ -1,0 +1,1 @@
+public enum DifficultyValue { EASY, NORMAL, HARD }

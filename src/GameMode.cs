@@ -1,0 +1,1 @@
+public enum GameMode { CAMPAIGN, SURVIVAL, TRAINING }

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IDraggableWorldObject
+{
+    void OnDragMove(Vector2 worldPosition);
+    void OnDragFinish();
+}

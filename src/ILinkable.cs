@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ILinkable
+{
+    Vector3 LinkPosition { get; }
+}

@@ -1,0 +1,5 @@
+public interface ISavable
+{
+    string Save();
+    void Load(string serializedData);
+}

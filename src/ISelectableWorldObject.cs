@@ -1,0 +1,5 @@
+public interface ISelectableWorldObject
+{
+    void OnWorldSelect();
+    void OnWorldDeselect();
+}

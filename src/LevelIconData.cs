@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class LevelIconData
+{
+    public int maxLevel;
+    public LevelIcon iconPrefab;
+}

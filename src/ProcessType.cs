@@ -1,0 +1,1 @@
+public enum ProcessType { NONE, BUILDING, UPGRADING, RESEARCH }

@@ -1,0 +1,1 @@
+public enum PurchaseItemType { NONE, UNLOCK_GAME }

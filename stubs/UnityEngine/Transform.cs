@@ -1,0 +1,97 @@
+// Plain stand-in for the Unity engine's API: Transform and RectTransform (world position is stored; children do not follow a moving parent).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component
+    {
+        [NonSerialized] internal Transform m_Parent;
+        [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
+        [NonSerialized] private Vector3 m_Position;
+        [NonSerialized] private Quaternion m_Rotation = Quaternion.identity;
+        [NonSerialized] private Vector3 m_Scale = Vector3.one;
+
+        public Vector3 position { get => m_Position; set => m_Position = value; }
+        public Quaternion rotation { get => m_Rotation; set => m_Rotation = value; }
+        public Vector3 localScale { get => m_Scale; set => m_Scale = value; }
+        public Vector3 localPosition
+        {
+            get => m_Parent == null ? m_Position : m_Parent.InverseTransformPoint(m_Position);
+            set => m_Position = m_Parent == null ? value : m_Parent.TransformPoint(value);
+        }
+        public Quaternion localRotation
+        {
+            get => m_Parent == null ? m_Rotation : Quaternion.Inverse(m_Parent.m_Rotation) * m_Rotation;
+            set => m_Rotation = m_Parent == null ? value : m_Parent.m_Rotation * value;
+        }
+        public Vector3 eulerAngles { get => m_Rotation.eulerAngles; set => m_Rotation = Quaternion.Euler(value); }
+        public Vector3 up { get => m_Rotation * Vector3.up; set => m_Rotation = Quaternion.LookRotation(Vector3.forward, value); }
+        public Vector3 right => m_Rotation * Vector3.right;
+
+        public Transform parent { get => m_Parent; set => SetParent(value); }
+        public Transform root => m_Parent == null ? this : m_Parent.root;
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == m_Parent) return;
+            var lp = localPosition; var lr = localRotation;
+            var go = gameObject;
+            bool was = go.activeInHierarchy;
+            var oldScene = root.gameObject.sceneData;
+            m_Parent?.children.Remove(this);
+            m_Parent = p;
+            if (p != null) p.children.Add(this);
+            else go.sceneData = oldScene;
+            if (!worldPositionStays) { localPosition = lp; localRotation = lr; }
+            bool now = go.activeInHierarchy;
+            if (!was && now) PlayerLoop.Activate(go);
+            else if (was && !now) PlayerLoop.Deactivate(go, !go.IsAsset);
+        }
+
+        public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.children.IndexOf(this);
+        public void SetSiblingIndex(int index)
+        {
+            if (m_Parent == null) return;
+            m_Parent.children.Remove(this);
+            m_Parent.children.Insert(Mathf.Clamp(index, 0, m_Parent.children.Count), this);
+        }
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+
+        public Vector3 TransformPoint(Vector3 p) => m_Position + m_Rotation * Vector3.Scale(m_Scale, p);
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            var v = Quaternion.Inverse(m_Rotation) * (p - m_Position);
+            return new Vector3(Div(v.x, m_Scale.x), Div(v.y, m_Scale.y), Div(v.z, m_Scale.z));
+        }
+        static float Div(float a, float b) => b == 0 ? 0 : a / b;
+
+        public Transform Find(string n)
+        {
+            var t = this;
+            foreach (var part in n.Split('/'))
+            {
+                t = t.children.Find(c => c.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+    }
+
+    public sealed class RectTransform : Transform
+    {
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta = new Vector2(100, 100);
+
+        public Vector2 anchoredPosition
+        {
+            get => localPosition;
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
+        }
+        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
+    }
+}
