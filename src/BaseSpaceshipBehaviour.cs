@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A ship on the map while enabled; flies to the destination given to MoveTo, facing it.
 /// </summary>
-public abstract class BaseSpaceshipBehaviour : SpaceObjectBehaviour
+public abstract class BaseSpaceshipBehaviour : SelectableSpaceObject
 {
     public float speed;
 

@@ -65,6 +65,7 @@ public static class GameStart
         SceneFiller.Fill(ui);
         BuildMainMenu(ui, campaign, game.researches.researches);
         BuildGameUI(ui.gameUIScreen);
+        Set(ui.gameUIScreen.objectMenu.gameObject.AddComponent<UIMobileZoomTransformScaler>(), "camera", game.camControls);
         BuildDialogs(ui);
         var leaderboards = ui.mainMenuScreen.GetComponentInChildren<Leaderboards>(true);
         Set(game.missions, "leaderboards", leaderboards);
@@ -93,6 +94,14 @@ public static class GameStart
             Btn(title, "Training", "TRAINING", training.Show).gameObject,
             Btn(title, "Settings", "SETTINGS", settings.Show).gameObject,
         };
+        foreach (var label in title.GetComponentsInChildren<Text>(true))
+        {
+            Set(label.gameObject.AddComponent<UITextScaler>(), "scaledFontSize", 20);
+        }
+        var planet = Add<UIMeshRenderer>(title, "planet");
+        Set(planet, "mesh", new Mesh { vertices = new[] { new Vector3(-0.5f, -0.5f), new Vector3(0, 0.5f), new Vector3(0.5f, -0.5f) },
+                uv = new Vector2[3], uv2 = new Vector2[3], triangles = new[] { 0, 1, 2 } });
+        planet.gameObject.AddComponent<UIPlanetRotator>().speed = 0.05f;
         var generic = (MainMenuGenericElementsPanel)Get(menu, "genericPanel");
         Btn(generic, "Back", "BACK", menu.OnBackButtonClick);
         var tab = (Button)Get(menu, "researchTab");
@@ -108,6 +117,9 @@ public static class GameStart
         var content = (RectTransform)Get(map, "contentContainer");
         content.sizeDelta = new Vector2(600 * campaign.Length, 1080);
         map.RectTransform.sizeDelta = new Vector2(1920, 1080);
+        var parallax = Add<Image>(map, "stars").gameObject.AddComponent<UIParallax>();
+        Set(parallax, "followTransform", content);
+        Set(parallax, "multiplier", 0.25f);
         MissionButton previous = null;
         for (var i = 0; i < campaign.Length; i++)
         {
@@ -125,6 +137,7 @@ public static class GameStart
             Loc(lockImage, "label", "LOCKED");
             Set(button, "lockImage", lockImage);
             SceneFiller.Fill(button);
+            ((PlayableClip)Get(button, "disabledSound")).clip = AudioClip.Create("disabled");
             SetIcons((GraphicCountBar)Get(button, "rewardBar"));
             if (previous != null)
             {
@@ -134,9 +147,12 @@ public static class GameStart
             previous = button;
         }
         var info = (MissionInfoPanel)Get(map, "missionInfoPanel");
-        info.description = AddLoc<UITextLocalization>(info, "description", "");
-        info.bestScore = Add<Text>(info, "bestScore");
         SceneFiller.Fill(info);
+        var fitter = info.gameObject.AddComponent<UIHeightFitter>();
+        fitter.fitBy = (RectTransform)info.description.transform;
+        fitter.startSize = 300;
+        fitter.childStartSize = 100;
+        ((PlayableClip)Get(info, "showSound")).clip = AudioClip.Create("mission_show");
         SetIcons(info.rewardCounter);
         Btn(info, "Start", "START", info.LoadMission);
         Btn(info, "Close", "CLOSE", info.Hide);
@@ -155,6 +171,11 @@ public static class GameStart
             Set(button, "defaultColor", Grey);
             Set(button, "researchedColor", Cyan);
             SceneFiller.Fill(button);
+            foreach (var dependency in data.dependencies)
+            {
+                var from = tree.GetComponentsInChildren<ResearchButton>(true).First(b => b.researchType == dependency);
+                ((System.Collections.Generic.List<Image>)Get(from, "outputLinks")).Add(Add<Image>(tree, dependency + "_" + data.type));
+            }
         }
         var researchInfo = (ResearchInfoPanel)Get(researches, "infoPanel");
         SceneFiller.Fill(researchInfo);
@@ -186,8 +207,8 @@ public static class GameStart
             Loc(button, "name", mission.nameKey);
         }
         var trainingInfo = (TrainingInfoPanel)Get(training, "infoPanel");
-        trainingInfo.description = AddLoc<UITextLocalization>(trainingInfo, "description", "");
         SceneFiller.Fill(trainingInfo);
+        ((PlayableClip)Get(trainingInfo, "showSound")).clip = AudioClip.Create("training_show");
         Btn(trainingInfo, "Start", "START", trainingInfo.LoadMission);
         Btn(trainingInfo, "Close", "CLOSE", trainingInfo.Hide);
         Btn(training, "Back", "BACK", training.Hide);
@@ -203,11 +224,19 @@ public static class GameStart
     {
         var settings = ui.settingsPanel;
         SceneFiller.Fill(settings);
-        Set(settings, "version", AddLoc<UITextLocalization>(settings, "version", "VERSION"));
-        foreach (var slider in new[] { "soundsSlider", "musicSlider" })
+        Set(Get(settings, "version"), "key", "VERSION");
+        foreach (var name in new[] { "sounds", "music" })
         {
-            ((Slider)Get(settings, slider)).value = 1;
+            var slider = (Slider)Get(settings, name + "Slider");
+            slider.value = 1;
+            Loc(slider, "label", name.ToUpperInvariant());
+            Loc((Toggle)Get(settings, name + "Toggle"), "label", "MUTE");
         }
+        Loc((Toggle)Get(settings, "distortionToggle"), "label", "DISTORTION");
+        Loc((Toggle)Get(settings, "fullscreenToggle"), "label", "FULLSCREEN");
+        var resolution = (Dropdown)Get(settings, "resolutionDropDown");
+        resolution.captionText = Add<Text>(resolution, "label");
+        resolution.RefreshShownValue();
         var language = Add<LanguageDropdown>(settings, "language");
         language.captionText = Add<Text>(language, "label");
         language.AddOptions(new[] { "English", "Русский" }.ToList());
@@ -217,7 +246,6 @@ public static class GameStart
         var caution = ui.cautionPanel;
         foreach (var panel in new[] { ui.confirmationPanel, caution })
         {
-            Set(panel, "text", AddLoc<UITextLocalization>(panel, "text", ""));
             var confirm = AddLoc<UITextLocalization>(panel, "confirm", "");
             confirm.gameObject.AddComponent<Button>().onClick.AddListener(panel.Confirm);
             Set(panel, "confirmText", confirm);
@@ -225,7 +253,6 @@ public static class GameStart
             cancel.gameObject.AddComponent<Button>().onClick.AddListener(panel.Cancel);
             Set(panel, "cancelText", cancel);
         }
-        Set(ui.notificationPanel, "text", AddLoc<LocalizedText>(ui.notificationPanel, "text", ""));
         Btn(ui.notificationPanel, "Close", "CLOSE", ui.notificationPanel.Close);
         Loc(ui.rateUsPanel, "text", "RATE_US_TEXT");
         Btn(ui.rateUsPanel, "Rate", "RATE", ui.rateUsPanel.Rate);
@@ -235,6 +262,7 @@ public static class GameStart
         Btn(ui.purchasePanel, "Restore", "RESTORE", ui.purchasePanel.Restore);
         Btn(ui.purchasePanel, "Close", "CLOSE", ui.purchasePanel.Close);
         SceneFiller.Fill(ui.dialogScreen);
+        ui.dialogScreen.gameObject.AddComponent<StaticKeyBlocker>();
     }
 
     private static void BuildGameUI(GameUIScreen hud)
@@ -266,26 +294,38 @@ public static class GameStart
         Key(hud, "BuildMinerKey", KeyCode.Alpha1, () => buildings.BuildWithHotKey(0));
         Key(hud, "BuildWeaponKey", KeyCode.Alpha2, () => buildings.BuildWithHotKey(1));
         Set(hud.abilitiesPanel, "buttons", new Button[0]);
-        Set(hud.gameOverPanel, "header", AddLoc<LocalizedText>(hud.gameOverPanel, "header", ""));
-        Set(hud.gameOverPanel, "stats", AddLoc<UITextLocalization>(hud.gameOverPanel, "stats", ""));
-        Set(hud.gameOverPanel, "score", AddLoc<UITextLocalization>(hud.gameOverPanel, "score", ""));
+        var abilities = hud.gameObject.AddComponent<ShowByCondition>();
+        abilities.target = hud.abilitiesPanel.gameObject;
+        abilities.condition = hud.gameObject.AddComponent<ResearchUnlockedCondition>();
+        Set(abilities.condition, "research", ResearchType.EMP_MISSILES);
+        Set(buildings.gameObject.AddComponent<UITransformScaler>(), "scale", 1.5f);
+        Set(hud.miniMap.gameObject.AddComponent<ScaledUIActivator>(), "componentToActivate", hud.miniMap);
         SceneFiller.Fill(hud.gameOverPanel);
         ((PlayableClip)Get(hud.gameOverPanel, "winSound")).clip = AudioClip.Create("win");
         ((PlayableClip)Get(hud.gameOverPanel, "defeatSound")).clip = AudioClip.Create("defeat");
         Btn(hud.gameOverPanel, "Continue", "CONTINUE", hud.gameOverPanel.Continue);
         Set(hud.pausePanel, "pauseGame", true);
+        Set(hud.pausePanel, "lockControls", true);
         Loc(hud.pausePanel, "text", "PAUSE");
         Btn(hud.pausePanel, "Continue", "CONTINUE", hud.pausePanel.UnPause);
         Key(hud, "PauseKey", KeyCode.P, hud.pausePanel.Show);
         SceneFiller.Fill(hud.waveTimer);
 
-        Set(Add<MineralsCounter>(hud, "minerals"), "resource", ResourceType.MINERAL);
-        foreach (var counter in new Component[] { hud.GetComponentInChildren<MineralsCounter>(true),
+        var minerals = Add<MineralsCounter>(hud, "minerals");
+        Set(minerals, "resource", ResourceType.MINERAL);
+        var stepped = SceneFiller.Fill(Add<SteppedProgressBar>(minerals, "progressBar"));
+        Set(minerals, "progressBar", stepped);
+        Set(stepped, "normStepProgress", 0.25f);
+        Set(stepped, "initStepLength", 10f);
+        Set(stepped, "defaultStepLength", 22.5f);
+        foreach (var counter in new Component[] { minerals,
                 Add<EnergyCounterUI>(hud, "energy"), Add<ResearchPointsCounter>(hud, "researchPoints"),
                 Add<EnemiesCounter>(hud, "enemies"), Add<UITime>(hud, "time"), Add<TimeControlsPanel>(hud, "timeControls") })
         {
             SceneFiller.Fill(counter);
         }
+        Set(Get(hud.GetComponentInChildren<MineralsCounter>(true), "progressBar"), "maxLength", 100f);
+        Set(hud.GetComponentInChildren<EnergyCounterUI>(true).progressBar, "maxLength", 100f);
         var timeSlider = (Slider)Get(hud.GetComponentInChildren<TimeControlsPanel>(true), "timeSlider");
         timeSlider.minValue = 1;
         timeSlider.maxValue = 3;

@@ -89,6 +89,8 @@ public class LevelsUIManger : MonoBehaviour
     {
         MonoSingletone<Game>.Instance.map.onNodeBehaviourAdded += SubscribeLevelUI;
         MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved += RemoveObjectUI; // just in case
+        // Nodes the mission scene placed before the HUD was shown.
+        MonoSingletone<Game>.Instance.map.NodeStructures.ForEach(SubscribeLevelUI);
     }
 
     private void OnDisable()

@@ -10,7 +10,8 @@ public class MapPanel : UIPanel, IBeginDragHandler
     public event Action onShow;
 
     /// <summary>
-    /// Found lazily among the children; the lookup is repeated while the array is empty.
+    /// Found lazily among the children, hidden ones too (a progress reset redraws the hidden map); the
+    /// lookup is repeated while the array is empty.
     /// </summary>
     private MissionButton[] m_missionButtons;
     private MissionButton[] MissionButtons
@@ -19,7 +20,7 @@ public class MapPanel : UIPanel, IBeginDragHandler
         {
             if(m_missionButtons == null || m_missionButtons.Length == 0)
             {
-                m_missionButtons = GetComponentsInChildren<MissionButton>();
+                m_missionButtons = GetComponentsInChildren<MissionButton>(true);
             }
             return m_missionButtons;
         }

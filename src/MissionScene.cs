@@ -31,6 +31,7 @@ public static class MissionScene
         GameStart.Set(resource, "m_resourceCount", 500);
         resource.ResourcePoints = new[] { new ResourcePoint { resourceObject = resource } };
         SceneFiller.Fill(resource);
+        resource.gameObject.AddComponent<CustomSpriteRenderer>().sprite = Sprite.Create("asteroid");
         resource.PlaceOnMap();
 
         var miner = (Miner)Object.Instantiate(Prefabs()["Miner"], root.transform);
@@ -158,7 +159,8 @@ public static class MissionScene
         ship.allegiance = allegiance;
         ship.speed = speed;
         ship.attackSqrDistance = attackSqrDistance;
-        ship.convergenceDistance = Mathf.Sqrt(attackSqrDistance) * 0.8f;
+        // Short of the attack distance by the move error, so a ship never stops out of reach.
+        ship.convergenceDistance = Mathf.Sqrt(attackSqrDistance) * 0.8f - 0.3f;
         ship.moveErrorDistance = 0.3f;
         ship.targerRandomSqrDistance = 1;
         ship.gameObject.AddComponent<CircleArea2D>().radius = 0.5f;

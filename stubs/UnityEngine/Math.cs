@@ -266,7 +266,7 @@ namespace UnityEngine
     [Serializable]
     public class AnimationCurve
     {
-        private Keyframe[] m_Keys;
+        [SerializeField] private Keyframe[] m_Keys;
         public AnimationCurve() : this(new Keyframe[0]) { }
         public AnimationCurve(params Keyframe[] keys) { m_Keys = keys ?? new Keyframe[0]; }
         public Keyframe[] keys { get => (Keyframe[])m_Keys.Clone(); set => m_Keys = (Keyframe[])value.Clone(); }

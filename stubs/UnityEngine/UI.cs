@@ -185,6 +185,14 @@ namespace UnityEngine.UI
             m_Value = v;
             onValueChanged.Invoke(v);
         }
+        // Like Unity: a press moves the handle to the pointer, along x over the slider's rect.
+        public override void OnPointerDown(PointerEventData eventData)
+        {
+            base.OnPointerDown(eventData);
+            if (!IsActive() || !IsInteractable()) return;
+            var r = ((RectTransform)transform).rect;
+            value = Mathf.Lerp(m_MinValue, m_MaxValue, (eventData.position.x - transform.position.x - r.x) / r.width);
+        }
     }
 
     public class Dropdown : Selectable, IPointerClickHandler
@@ -228,8 +236,25 @@ namespace UnityEngine.UI
         public void AddOptions(List<string> list) { foreach (var s in list) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
         public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
 
-        public void Show() { if (IsActive() && IsInteractable()) IsExpanded = true; }
-        public void Hide() => IsExpanded = false;
+        // Like Unity: the expanded dropdown shows a list with an item an option ("list/item0", ...);
+        // clicking an item selects its option and closes the list.
+        private GameObject m_List;
+        public void Show()
+        {
+            if (!IsActive() || !IsInteractable() || IsExpanded) return;
+            IsExpanded = true;
+            m_List = new GameObject("list");
+            m_List.transform.SetParent(transform, false);
+            for (var i = 0; i < m_Options.Count; i++)
+            {
+                var index = i;
+                var item = new GameObject("item" + i);
+                item.transform.SetParent(m_List.transform, false);
+                item.AddComponent<Text>().text = m_Options[i].text;
+                item.AddComponent<Button>().onClick.AddListener(() => { value = index; Hide(); });
+            }
+        }
+        public void Hide() { IsExpanded = false; if (m_List != null) Object.Destroy(m_List); m_List = null; }
         public virtual void OnPointerClick(PointerEventData eventData) => Show();
     }
 }
