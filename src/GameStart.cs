@@ -115,7 +115,7 @@ public static class GameStart
         // Campaign map: a button a mission, linked in order.
         var map = menu.mapPanel;
         var content = (RectTransform)Get(map, "contentContainer");
-        content.sizeDelta = new Vector2(600 * campaign.Length, 1080);
+        content.sizeDelta = new Vector2(800 * campaign.Length, 1080);
         map.RectTransform.sizeDelta = new Vector2(1920, 1080);
         var parallax = Add<Image>(map, "stars").gameObject.AddComponent<UIParallax>();
         Set(parallax, "followTransform", content);
@@ -125,7 +125,7 @@ public static class GameStart
         {
             var button = Add<MissionButton>(content, campaign[i].nameKey);
             button.missionKey = campaign[i].nameKey;
-            button.RectTransform.anchoredPosition = new Vector2(300 + 600 * i, 0);
+            button.RectTransform.anchoredPosition = new Vector2(400 + 800 * i, 0);
             Set(button, "normalColor", Cyan);
             Set(button, "hoverColor", Color.white);
             Set(button, "darkNormalColor", Grey);

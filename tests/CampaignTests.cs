@@ -60,6 +60,8 @@ public class CampaignTests
         Assert.Equal(2, Icons(C + "MISSION_1/rewardBar").Length);
         Assert.Equal(3, Icons(C + "MISSION_2/rewardBar").Length);
         Assert.Equal(Grey, Button("MISSION_3").Color);
+        // Scrolled to centre the last open mission (at 1200 in a 2400 wide content, a 1920 wide panel).
+        Assert.Equal(-240, ((RectTransform)Find(MAP + "contentContainer").transform).anchoredPosition.x, 3);
 
         Click(MENU + "genericPanel/Back", 1);
         Assert.True(Shown(MENU + "titlePanel/Play"));

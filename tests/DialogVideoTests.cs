@@ -10,7 +10,7 @@ public class DialogVideoTests
     [Fact]
     public void MissionDialogShowsLocalizedLinesClickByClickThenTheQueuedOne()
     {
-        MissionTests.Fresh();
+        Start();
         Click(MENU + "titlePanel/Settings");
         UIController.Instance.settingsPanel.GetComponentInChildren<LanguageDropdown>().value = 1;
         Click("/Canvas/settingsPanel/Close");
@@ -45,7 +45,7 @@ public class DialogVideoTests
     [Fact]
     public void EndVideoPlaysAfterVictoryAndEndsOnClickItsEndOrAnError()
     {
-        MissionTests.Fresh();
+        Start();
         MissionTests.PlayMission1();
         Wait(60);
         Click(HUD + "gameOverPanel/Continue", 1);

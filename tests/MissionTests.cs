@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -12,15 +11,7 @@ public class MissionTests
     const string OVER = HUD + "gameOverPanel/", TIME = HUD + "timeControls/";
 
     /// <summary>A fresh start, free of a pause that an earlier test's unfinished mission holds.</summary>
-    public static string Fresh(string folder = null)
-    {
-        folder = Start(folder);
-        ((HashSet<object>)typeof(GameTime).GetField("pauseOwners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-        GameTime.Scale = 1;
-        return folder;
-    }
-
-    public static void PlayMission1()
+    internal static void PlayMission1()
     {
         StartMission("MISSION_1");
         while (Shown("/Canvas/dialogScreen")) Click("/Canvas/dialogScreen", 0.04f);
@@ -33,7 +24,7 @@ public class MissionTests
     [Fact]
     public void HudShowsTheCountersAndTheWaveTimerAsTheMissionGoes()
     {
-        Fresh();
+        Start();
         PlayMission1();
         var hud = UIController.Instance.gameUIScreen;
         Assert.Equal(1f, hud.Alpha);
@@ -59,7 +50,7 @@ public class MissionTests
     [Fact]
     public void WavesCountDownThenPlaceTheirShips()
     {
-        Fresh();
+        Start();
         var timers = new List<float>();
         var ships = new List<SpaceObjectBehaviour>();
         var starts = 0;
@@ -80,7 +71,7 @@ public class MissionTests
     [Fact]
     public void TimeControlsScaleAndPauseGameTime()
     {
-        Fresh();
+        Start();
         PlayMission1();
         var slider = Find(TIME + "timeSlider");
         try
@@ -124,7 +115,7 @@ public class MissionTests
     [Fact]
     public void VictorySavesProgressAndDefeatShowsTheLossThenBothReturnToTheMap()
     {
-        Fresh();
+        Start();
         PlayMission1();
         Wait(60);
         var stats = MissionStats.Instance;

@@ -21,7 +21,7 @@ public class SurvivalTests
             new[] { ("a", "Ann", today + 300), ("b", "Bob", today - 100000 + 900), ("local", Social.localUser.userName, today + 200), ("c", "Cid", today + 125) }
             .Select(e => $"{{\"board\":\"survival\",\"userID\":\"{e.Item1}\",\"userName\":\"{e.Item2}\",\"value\":{e.Item3}}}"))
             + $",{{\"board\":\"other\",\"userID\":\"e\",\"userName\":\"Eve\",\"value\":{today + 999}}}]");
-        MissionTests.Fresh(folder);
+        Start(folder);
         Click(MENU + "titlePanel/Survival", 1);
 
         Assert.Equal(GameMode.SURVIVAL, GameModeInitializer.Mode);
@@ -36,7 +36,7 @@ public class SurvivalTests
     [Fact]
     public void SurvivalWavesNeverEndAndTheSurvivedTimeGoesToTheBoard()
     {
-        var folder = MissionTests.Fresh();
+        var folder = Start();
         Click(MENU + "titlePanel/Survival", 1);
         Click(MENU + "survivalPanel/Start", 0.5f);
         Wait(45);
@@ -56,7 +56,7 @@ public class SurvivalTests
     [Fact]
     public void TrainingPanelSelectsAMissionAndStartsIt()
     {
-        MissionTests.Fresh();
+        Start();
         Click(MENU + "titlePanel/Training", 1);
         var selection = ((RectTransform)GameStart.Get(Find(TRAINING).GetComponent<TrainingPanel>(), "selection")).gameObject;
         Assert.False(selection.activeSelf);

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -22,6 +24,9 @@ public static class TestGame
         saveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = saveFolder;
         Difficulty.DifficultyValue = DifficultyValue.NORMAL;
+        // A mission left unfinished by an earlier test would keep the static game clock paused.
+        ((HashSet<object>)typeof(GameTime).GetField("pauseOwners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        GameTime.Scale = 1;
         GameStart.Launch();
         PlayerLoop.Run(0.1f);
         return saveFolder;
