@@ -270,8 +270,6 @@ public static class GameStart
         hud.objectClickUI = hud.objectMenu = Add<ObjectMenu>(hud, "objectMenu");
         SceneFiller.Fill(hud);
         Set(hud.healthBars, "healthBar", MissionScene.Prefab<HealthBar>());
-        Set(hud.miniMap, "allyMarker", MissionScene.Prefab<Image>());
-        Set(hud.miniMap, "enemyMarker", MissionScene.Prefab<Image>());
         var info = hud.objectInfoPanel;
         Set(info, "levelBar", Add<LevelProgressBar>(info, "levelBar"));
         SceneFiller.Fill(info);
