@@ -16,7 +16,7 @@ public static class GameData
         {
             Mission("MISSION_1", 2, Waves(Wave(20, 2, "laser"), Wave(20, 3, "laser", "kamikaze")),
                     new DialogData { lines = new[] { "DIALOG_1_1", "DIALOG_1_2", "DIALOG_1_3" } }),
-            Mission("MISSION_2", 3, Waves(Wave(25, 3, "laser", "impulse"), Wave(25, 3, "missile", "heavy")),
+            Mission("MISSION_2", 3, Waves(Wave(25, 3, "laser", "impulse"), Wave(25, 4, "missile", "heavy"), Wave(20, 5, "heavy", "mlrs", "kamikaze")),
                     null, END_VIDEO, ResearchType.WEAPON_UPGRADE),
             Mission("MISSION_3", 4, Waves(Wave(25, 4, "laser", "mlrs"), Wave(30, 4, "heavy", "kamikaze", "missile")), null),
         };
