@@ -25,7 +25,7 @@ public class KamikazeBombShell : ShellBehaviour
     protected override void ApplyDamage()
     {
         Shooter.Destroy();
-        for (int i = 0; i < Game.Instance.map.AlliesObjects.Count; i++)
+        for (int i = Game.Instance.map.AlliesObjects.Count - 1; i >= 0; i--)
         {
             float dist = ((Vector2)transform.position).SqrDistance(Game.Instance.map.AlliesObjects[i].transform.position);
             if (dist <= damgeSqrRadius)

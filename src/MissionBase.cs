@@ -13,8 +13,8 @@ public class MissionBase : MonoBehaviour
     [SerializeField] private float spawnRadius = 20f;
     [SerializeField] private int startMinerals = 100;
 
-    /// <summary>Set by the mission scene: creates an enemy ship from a prefab name.</summary>
-    public Func<string, SpaceObjectBehaviour> spawnEnemy;
+    /// <summary>Set by the mission scene: creates an enemy ship from a prefab name at a position.</summary>
+    public Func<string, Vector2, SpaceObjectBehaviour> spawnEnemy;
 
     private bool isRunning;
     private bool wavesOver;
@@ -71,11 +71,9 @@ public class MissionBase : MonoBehaviour
 
     private void SpawnEnemy(string prefabName)
     {
-        var ship = spawnEnemy(prefabName);
-        if (ship == null) return;
         var angle = Random.Range(0f, 2f * Mathf.PI);
-        ship.transform.position = (Vector2)Game.Instance.map.transform.position +
-                                  new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * spawnRadius;
+        spawnEnemy(prefabName, (Vector2)Game.Instance.map.transform.position +
+                               new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * spawnRadius);
     }
 
     private void OnAllyRemoved(SpaceObjectBehaviour obj)

@@ -16,7 +16,7 @@ public static class MissionScene
     {
         var root = new GameObject("Mission");
         var mission = root.AddComponent<MissionBase>();
-        mission.spawnEnemy = name => Object.Instantiate((SpaceObjectBehaviour)Prefabs()[name], root.transform);
+        mission.spawnEnemy = (name, position) => Object.Instantiate((SpaceObjectBehaviour)Prefabs()[name], position, Quaternion.identity, root.transform);
 
         var baseNode = Node<NodeBehaviour>(root, "Base", new Vector2(0, 0), 300, 0);
         Feature<NodeUpgradeFeature>(baseNode, ResearchType.NONE, ProcessType.UPGRADING, 0, 0);

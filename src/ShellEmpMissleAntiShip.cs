@@ -8,7 +8,7 @@ public class ShellEmpMissleAntiShip : ShellMissleAntiShip
 
     protected override void ApplyDamage()
     {        
-        for (int i = 0; i < Game.Instance.map.EnemiesObjects.Count; i++)
+        for (int i = Game.Instance.map.EnemiesObjects.Count - 1; i >= 0; i--)
         {
             if (Game.Instance.map.EnemiesObjects[i] is BaseSpaceshipBehaviour)
             {
@@ -20,10 +20,11 @@ public class ShellEmpMissleAntiShip : ShellMissleAntiShip
                     // The curve maps distance over radius, so both damage and slow duration scale
                     // with it.
                     float multiplier = damageFunction.Evaluate(targedDistance / damgeRadius);
-                    Game.Instance.map.EnemiesObjects[i].ApplyDamage(damagePower * multiplier, Shooter);
+                    SpaceObjectBehaviour target = Game.Instance.map.EnemiesObjects[i];
+                    target.ApplyDamage(damagePower * multiplier, Shooter);
                     // The effect runs on the target so it keeps going after this missile is
                     // pooled.
-                    Game.Instance.map.EnemiesObjects[i].StartCoroutine(EffectRotine(Game.Instance.map.EnemiesObjects[i], effectDuration * multiplier));
+                    target.StartCoroutine(EffectRotine(target, effectDuration * multiplier));
                 }
             }
         }

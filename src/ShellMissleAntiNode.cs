@@ -4,7 +4,7 @@ public class ShellMissleAntiNode : MissleBase
 {
     protected override void ApplyDamage()
     {        
-        for (int i = 0; i < Game.Instance.map.AlliesObjects.Count; i++)
+        for (int i = Game.Instance.map.AlliesObjects.Count - 1; i >= 0; i--)
         {
             AreaBase2D area = Game.Instance.map.AlliesObjects[i].Area;
             float targedDistance = area == null ? Vector2.Distance(transform.position, Game.Instance.map.AlliesObjects[i].transform.position) : area.Distance(transform.position);

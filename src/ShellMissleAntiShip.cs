@@ -5,7 +5,7 @@ public class ShellMissleAntiShip : MissleBase
     protected override void ApplyDamage()
     {
         //deal damage
-        for (int i = 0; i < Game.Instance.map.EnemiesObjects.Count; i++)
+        for (int i = Game.Instance.map.EnemiesObjects.Count - 1; i >= 0; i--)
         {
             // Only spaceships are hit; other enemy objects are skipped.
             if (Game.Instance.map.EnemiesObjects[i] is BaseSpaceshipBehaviour)

@@ -19,8 +19,7 @@ public class CombatTests
 
     private static SpaceObjectBehaviour Spawn(string name, float x, float y, float speed = 2)
     {
-        var ship = Game.Instance.missions.CurrentMission.spawnEnemy(name);
-        ship.transform.position = new Vector2(x, y);
+        var ship = Game.Instance.missions.CurrentMission.spawnEnemy(name, new Vector2(x, y));
         ((BaseSpaceshipBehaviour)ship).speed = speed;
         return ship;
     }
@@ -39,12 +38,16 @@ public class CombatTests
         Assert.True(near.IsDestroyed);
         Assert.Equal(1, MissionStats.Instance.EnemiesDestoyed);
 
-        var far = Spawn("laser", 15, 0, 0);
-        Wait(2);
+        // An enemy that arrives farther than the target steals nothing, and is not hunted after it.
+        var target = Spawn("laser", -2, -6, 0);
+        Wait(0.5f);
+        var far = Spawn("laser", -2, 15, 0);
+        Wait(8);
+        Assert.True(target.IsDestroyed);
         Assert.Equal(far.MaxHealth, far.Health);
         var ally = Map.AlliesObjects.OfType<AllyAttackSpaceshipBehaviour>().First();
         ally.ApplyDamage(1, far);
-        Wait(8);
+        Wait(10);
         Assert.True(far.Health < far.MaxHealth);
     }
 
@@ -75,7 +78,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void TurretKillsWithMissilesAndItsEmpSlowsShipsForAWhile()
+    public void TurretKillsWithMissilesAndItsEmpSlowsShipsForAWhileEvenBesideAKill()
     {
         Mission(true, false);
         var turret = Map.NodeStructures.OfType<WeaponStructure>().Single();
@@ -83,11 +86,17 @@ public class CombatTests
         Wait(7);
         Assert.True(laser.IsDestroyed);
 
-        turret.weapon.shell = MissionScene.Prefab<ShellEmpMissleAntiShip>();
-        var heavy = Spawn("heavy", 0, 8);
-        for (var i = 0; i < 80 && heavy.Health == heavy.MaxHealth; i++) Wait(0.1f);
-        turret.enabled = false;
+        Game.Instance.researches.Unlock(ResearchType.EMP_MISSILES);
+        ClickWorld(new Vector2(0, 3));
+        Click(HUD + "objectMenu/feature0", 5.5f);
+        // The nearer ship dies in the blast; the one beside it, after it in the map's list, is hit too.
+        var weak = Spawn("laser", 0, 8, 0);
+        weak.ApplyDamage(weak.MaxHealth - 1);
+        var heavy = (BaseSpaceshipBehaviour)Spawn("heavy", 0.6f, 8.2f, 0);
+        for (var i = 0; i < 80 && !weak.IsDestroyed; i++) Wait(0.1f);
+        turret.ApplyDamage(turret.Health);
         Assert.True(heavy.Health < heavy.MaxHealth);
+        heavy.speed = 2;
         Wait(1.5f);
         Assert.Equal(0f, (float)heavy.localTimeScale);
         var position = heavy.transform.position;

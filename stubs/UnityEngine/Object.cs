@@ -30,6 +30,9 @@ namespace UnityEngine
             original ? PlayerLoop.Clone(original, parent) : throw new ArgumentException("The Object you want to instantiate is null.");
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
+        // The clone is placed before its components wake.
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
+            (T)PlayerLoop.Clone(original, parent, t => { t.position = position; t.rotation = rotation; });
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object

@@ -221,13 +221,13 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original, Transform parent, Action<Transform> place = null)
         {
-            if (original is GameObject go) return CloneTree(go, parent, new Dictionary<Object, Object>());
+            if (original is GameObject go) return CloneTree(go, parent, new Dictionary<Object, Object>(), place);
             if (original is Component comp)
             {
                 var map = new Dictionary<Object, Object>();
-                CloneTree(comp.gameObject, parent, map);
+                CloneTree(comp.gameObject, parent, map, place);
                 return map[comp];
             }
             var copy = (Object)New(original.GetType());
@@ -236,7 +236,7 @@ namespace UnityEngine
             return copy;
         }
 
-        static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
+        static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map, Action<Transform> place)
         {
             Defer();
             GameObject root;
@@ -268,6 +268,7 @@ namespace UnityEngine
                 foreach (var (s, n) in pairs) { CopyFields(s, n, map, 0, true); InitSerialized(n, 0); }
             }
             finally { Flush(); }
+            place?.Invoke(root.transform);
             if (root.activeInHierarchy) Activate(root);
             return root;
         }
