@@ -24,7 +24,7 @@ public class BuildingsPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// When set, the next drop pays for the node at once (GameUIScreen resets it).
+    /// Set for a drag started by a key: its drop pays for the node at once (GameUIScreen resets it).
     /// </summary>
     public bool HotKeyMode { get; set; }
 
@@ -34,6 +34,7 @@ public class BuildingsPanel : MonoBehaviour
     public void Build(int index)
     {
         if (!interactable) return;
+        HotKeyMode = false;
         NodeBehaviour node = Instantiate(buildings[index], Game.Instance.map.transform);
         WorldInputsManager.Instance.EnableObjectDraggingControls(node);
     }
@@ -41,7 +42,7 @@ public class BuildingsPanel : MonoBehaviour
     public void BuildWithHotKey(int index)
     {
         if (!interactable) return;
-        HotKeyMode = true;
         Build(index);
+        HotKeyMode = true;
     }
 }

@@ -12,25 +12,35 @@ public class DialogsManager : MonoBehaviour
 
     private readonly Queue<DialogData> queue = new Queue<DialogData>();
     private bool isRunning;
+    private DialogData current;
 
+    /// <summary>
+    /// Started again while it shows, a dialog shows anew from its first line rather than waiting.
+    /// </summary>
     public void StartDialog(DialogData dialog)
     {
-        dialog.Restart();
-        if (isRunning)
+        if (isRunning && dialog != current)
         {
             queue.Enqueue(dialog);
             return;
         }
 
         isRunning = onDialogStart != null;
-        if (isRunning) onDialogStart(dialog);
+        if (isRunning) onDialogStart(Begin(dialog));
     }
 
     public DialogData NextDialog()
     {
-        if (queue.Count > 0) return queue.Dequeue();
+        if (queue.Count > 0) return Begin(queue.Dequeue());
 
         isRunning = false;
-        return null;
+        return current = null;
+    }
+
+    /// <summary>A dialog starts from its first line when it begins to show.</summary>
+    private DialogData Begin(DialogData dialog)
+    {
+        dialog.Restart();
+        return current = dialog;
     }
 }

@@ -271,8 +271,6 @@ public static class GameStart
         SceneFiller.Fill(hud);
         Set(hud.healthBars, "healthBar", MissionScene.Prefab<HealthBar>());
         var info = hud.objectInfoPanel;
-        Set(info, "levelBar", Add<LevelProgressBar>(info, "levelBar"));
-        SceneFiller.Fill(info);
         Set(Get(info, "levelBar"), "iconsData", new[] { new LevelIconData { maxLevel = 10, iconPrefab = MissionScene.Prefab<LevelIcon>() } });
         Set(hud.objectMenu, "featureButtons", Enumerable.Range(0, 3).Select(i =>
         {
@@ -302,6 +300,7 @@ public static class GameStart
         ((PlayableClip)Get(hud.gameOverPanel, "winSound")).clip = AudioClip.Create("win");
         ((PlayableClip)Get(hud.gameOverPanel, "defeatSound")).clip = AudioClip.Create("defeat");
         Btn(hud.gameOverPanel, "Continue", "CONTINUE", hud.gameOverPanel.Continue);
+        hud.gameOverPanel.gameObject.AddComponent<StaticKeyBlocker>();
         Set(hud.pausePanel, "pauseGame", true);
         Set(hud.pausePanel, "lockControls", true);
         Loc(hud.pausePanel, "text", "PAUSE");

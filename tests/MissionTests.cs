@@ -116,7 +116,7 @@ public class MissionTests
     public void VictorySavesProgressAndDefeatShowsTheLossThenBothReturnToTheMap()
     {
         Start();
-        PlayMission1();
+        StartMission("MISSION_1");
         Wait(60);
         var stats = MissionStats.Instance;
         var hud = UIController.Instance.gameUIScreen;
@@ -139,7 +139,11 @@ public class MissionTests
         if (Shown("/Canvas/rateUsPanel")) Click("/Canvas/rateUsPanel/Close");
         Click(MAP + "contentContainer/MISSION_1");
         Click(MAP + "missionInfoPanel/Start", 0.5f);
-        while (Shown("/Canvas/dialogScreen")) Click("/Canvas/dialogScreen", 0.04f);
+        // The dialog left unread in the first play shows once more, each line once.
+        var lines = new List<string>();
+        for (; Shown("/Canvas/dialogScreen"); Click("/Canvas/dialogScreen", 0.04f)) lines.Add(Text("/Canvas/dialogScreen/text"));
+        Assert.Equal(new[] { "DIALOG_1_1", "DIALOG_1_2", "DIALOG_1_3" }.Select(LocalizationManager.Instance.Get), lines);
+        Key(KeyCode.Alpha1);
         foreach (var node in Game.Instance.map.NodeStructures.ToArray()) node.ApplyDamage(node.Health + 1);
         Assert.False(Shown(OVER) && Find(OVER).GetComponentInChildren<CanvasGroup>().alpha > 0);
         Wait(2.5f);
@@ -148,8 +152,26 @@ public class MissionTests
         Assert.False(Find(OVER + "score").GetComponent<UITextLocalization>().enabled);
         Assert.True(Played("defeat"));
         Assert.Equal(best, progress.bestScore);
+        // Keys do nothing while the result shows, and the cut hot-key drag leaves no hot-key mode.
+        Key(KeyCode.P);
+        Key(KeyCode.Alpha1);
+        ClickWorld(new Vector2(-3, -3));
         Click(OVER + "Continue", 1);
         Assert.True(Shown(MAP) && !Shown(HUD));
+        Click(MAP + "contentContainer/MISSION_1");
+        Click(MAP + "missionInfoPanel/Start", 0.5f);
+        while (Shown("/Canvas/dialogScreen")) Click("/Canvas/dialogScreen", 0.04f);
+        Assert.False(GameTime.IsPaused || Shown(HUD + "pausePanel"));
+        Assert.Single(Object.FindObjectsOfType<Miner>());
+        Click(HUD + "buildingsPanel/MINER");
+        ClickWorld(new Vector2(-3, -3));
+        Assert.True(Shown(HUD + "buyMenu"));
+    }
+
+    static void Key(KeyCode key)
+    {
+        Input.PressKey(key);
+        Wait(0.1f);
     }
 
     [Fact]

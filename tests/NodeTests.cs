@@ -119,6 +119,7 @@ public class NodeTests
         var icon = Object.FindObjectOfType<LevelsUIManger>().GetLevelUI(baseNode).GetComponentInChildren<Image>();
         Assert.True(icon.enabled);
         Assert.Equal("level2", icon.sprite.name);
+        Assert.Equal(2, Find(HUD + "objectInfoPanel/levelBar/root").GetComponentsInChildren<LevelIcon>().Length);
 
         Game.Instance.researches.Unlock(ResearchType.REPAIR_DRONE);
         baseNode.ApplyDamage(100);
