@@ -15,7 +15,6 @@ public class CircleGrapicCountBar : FixedObjectsCountBar
 
     public void SetColor(Color color)
     {
-        normalIconColor = color;
         for (int i = 0; i < count && i < spawnedObjects.Count; i++)
         {
             spawnedObjects[i].color = color;

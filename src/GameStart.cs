@@ -111,12 +111,15 @@ public static class GameStart
         var difficulty = (DifficultyDropdown)Get(menu, "difficultyDropdown");
         difficulty.captionText = Add<Text>(difficulty, "label");
         difficulty.AddOptions(new[] { "EASY", "NORMAL", "HARD" }.ToList());
+        tab.transform.SetParent(generic.transform, false);
+        difficulty.transform.SetParent(generic.transform, false);
 
         // Campaign map: a button a mission, linked in order.
         var map = menu.mapPanel;
         var content = (RectTransform)Get(map, "contentContainer");
         content.sizeDelta = new Vector2(800 * campaign.Length, 1080);
         map.RectTransform.sizeDelta = new Vector2(1920, 1080);
+        ((UIMultiGraphics)Get(map, "selection")).gameObject.AddComponent<Image>();
         var parallax = Add<Image>(map, "stars").gameObject.AddComponent<UIParallax>();
         Set(parallax, "followTransform", content);
         Set(parallax, "multiplier", 0.25f);
@@ -126,6 +129,7 @@ public static class GameStart
             var button = Add<MissionButton>(content, campaign[i].nameKey);
             button.missionKey = campaign[i].nameKey;
             button.RectTransform.anchoredPosition = new Vector2(400 + 800 * i, 0);
+            Set(button, "m_color", Cyan);
             Set(button, "normalColor", Cyan);
             Set(button, "hoverColor", Color.white);
             Set(button, "darkNormalColor", Grey);
@@ -136,12 +140,15 @@ public static class GameStart
             var lockImage = Add<Image>(button, "lock");
             Loc(lockImage, "label", "LOCKED");
             Set(button, "lockImage", lockImage);
+            Set(button, "m_graphics", new Graphic[] { Add<Image>(button, "circle") });
             SceneFiller.Fill(button);
             ((PlayableClip)Get(button, "disabledSound")).clip = AudioClip.Create("disabled");
             SetIcons((GraphicCountBar)Get(button, "rewardBar"));
             if (previous != null)
             {
                 var link = SceneFiller.Fill(Add<UILink>(previous, "link"));
+                Set(link, "activeSprite", Sprite.Create("link_active"));
+                Set(link, "disabledSprite", Sprite.Create("link_disabled"));
                 ((System.Collections.Generic.List<UILink>)Get(previous, "outLinks")).Add(link);
             }
             previous = button;
@@ -154,6 +161,8 @@ public static class GameStart
         fitter.childStartSize = 100;
         ((PlayableClip)Get(info, "showSound")).clip = AudioClip.Create("mission_show");
         SetIcons(info.rewardCounter);
+        info.rewardCounter.normalIconColor = Cyan;
+        info.rewardCounter.disabledIconColor = Grey;
         Btn(info, "Start", "START", info.LoadMission);
         Btn(info, "Close", "CLOSE", info.Hide);
 
@@ -170,6 +179,8 @@ public static class GameStart
             Loc(button, "name", data.type.ToString());
             Set(button, "defaultColor", Grey);
             Set(button, "researchedColor", Cyan);
+            Set(button, "defaultIcon", Sprite.Create("research"));
+            Set(button, "researchedIcon", Sprite.Create("researched"));
             SceneFiller.Fill(button);
             foreach (var dependency in data.dependencies)
             {
@@ -297,6 +308,8 @@ public static class GameStart
         Set(buildings.gameObject.AddComponent<UITransformScaler>(), "scale", 1.5f);
         Set(hud.miniMap.gameObject.AddComponent<ScaledUIActivator>(), "componentToActivate", hud.miniMap);
         SceneFiller.Fill(hud.gameOverPanel);
+        Set(hud.gameOverPanel, "winImage", Sprite.Create("win"));
+        Set(hud.gameOverPanel, "defeatImage", Sprite.Create("defeat"));
         ((PlayableClip)Get(hud.gameOverPanel, "winSound")).clip = AudioClip.Create("win");
         ((PlayableClip)Get(hud.gameOverPanel, "defeatSound")).clip = AudioClip.Create("defeat");
         Btn(hud.gameOverPanel, "Continue", "CONTINUE", hud.gameOverPanel.Continue);

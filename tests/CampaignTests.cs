@@ -41,12 +41,14 @@ public class CampaignTests
 
     private static MissionButton Button(string key) => Find(C + key).GetComponent<MissionButton>();
 
+    private static string Sprite(string path) => Find(path).GetComponent<Image>().sprite.name;
+
     private static Color[] Icons(string path) => Find(path).GetComponentsInChildren<Image>().Select(i => i.color).ToArray();
 
     [Fact]
     public void PlayShowsTheMapWithLocksAndRewardsAndBackShowsTheTitle()
     {
-        MenuSave.Start("MISSION_1=2");
+        MenuSave.Start("MISSION_1=1");
         OpenMap();
 
         Assert.Equal(GameMode.CAMPAIGN, GameModeInitializer.Mode);
@@ -57,7 +59,8 @@ public class CampaignTests
         Assert.Equal("2", Text(C + "MISSION_2/name"));
         Assert.Equal("LOCKED", Text(C + "MISSION_3/lock/label"));
         Assert.False(Shown(C + "MISSION_3/name") || Shown(C + "MISSION_3/rewardBar"));
-        Assert.Equal(2, Icons(C + "MISSION_1/rewardBar").Length);
+        Assert.Equal(new[] { Cyan, Grey }, Icons(C + "MISSION_1/rewardBar"));
+        Assert.Equal(("link_active", "link_disabled"), (Sprite(C + "MISSION_1/link/image"), Sprite(C + "MISSION_2/link/image")));
         Assert.Equal(3, Icons(C + "MISSION_2/rewardBar").Length);
         Assert.Equal(Grey, Button("MISSION_3").Color);
         // Scrolled to centre the last open mission (at 1200 in a 2400 wide content, a 1920 wide panel).
@@ -73,7 +76,7 @@ public class CampaignTests
     {
         MenuSave.Start("MISSION_1=2");
         OpenMap();
-        var difficulty = Find(MENU + "difficultyDropdown").GetComponent<Dropdown>();
+        var difficulty = Find(MENU + "genericPanel/difficultyDropdown").GetComponent<Dropdown>();
 
         difficulty.value = (int)DifficultyValue.HARD;
         Assert.True(Shown(C + "MISSION_2/lock"));
@@ -85,7 +88,7 @@ public class CampaignTests
     [Fact]
     public void ChoosingAMissionSelectsItAndShowsItsInfo()
     {
-        MenuSave.Start("MISSION_1=2");
+        MenuSave.Start("MISSION_1=1");
         OpenMap();
         var first = Button("MISSION_1");
 
@@ -95,11 +98,11 @@ public class CampaignTests
         Assert.Equal(Cyan, first.Color);
 
         Click(C + "MISSION_1");
-        Assert.Equal(Color.yellow, first.Color);
-        Assert.Equal(Color.yellow, Find(MAP + "selection").GetComponent<UIMultiGraphics>().Color);
+        Assert.Equal((Color.yellow, Color.black), (first.Color, Find(C + "MISSION_1/name").GetComponent<Text>().color));
+        Assert.Equal(Color.yellow, Find(MAP + "selection").GetComponent<Image>().color);
         Assert.Equal("First contact: hold the base against two small waves.", Text(INFO + "description"));
         Assert.Equal(MissionStats.FormatScore(1234), Text(INFO + "bestScore"));
-        Assert.Equal(2, Icons(INFO + "rewardCounter").Length);
+        Assert.Equal(new[] { Cyan, Grey }, Icons(INFO + "rewardCounter"));
         Assert.Single(MenuSave.Sounds, s => s.name == "mission_show");
 
         Click(C + "MISSION_1");

@@ -126,6 +126,7 @@ public class MissionTests
         Assert.InRange(stats.EnemiesDestoyed, 4, 5);
         Assert.Equal("Score: " + MissionStats.FormatScore(stats.Score), Text(OVER + "score"));
         Assert.True(Played("win"));
+        Assert.Equal("win", Find(OVER + "image").GetComponent<Image>().sprite.name);
         Assert.Equal((0f, 1f), (hud.Alpha, Find(OVER).GetComponentInChildren<CanvasGroup>().alpha));
         Game.Instance.events.onWaveStart.Publish();
         Assert.False(Shown(HUD + "waveTimer"));
@@ -151,6 +152,7 @@ public class MissionTests
         Assert.Contains("Nodes destroyed: 3\nEnemies destroyed: 0", Text(OVER + "stats"));
         Assert.False(Find(OVER + "score").GetComponent<UITextLocalization>().enabled);
         Assert.True(Played("defeat"));
+        Assert.Equal("defeat", Find(OVER + "image").GetComponent<Image>().sprite.name);
         Assert.Equal(best, progress.bestScore);
         // Keys do nothing while the result shows, and the cut hot-key drag leaves no hot-key mode.
         Key(KeyCode.P);

@@ -23,7 +23,7 @@ public class PurchaseTests
         Click(P + "Close");
         Assert.False(Shown(P));
 
-        Click(MENU + "researchTab");
+        Click(MENU + "genericPanel/researchTab");
         Click(MENU + "researchPanel/researchTree/EMP_MISSILES");
         Click(MENU + "researchPanel/infoPanel/researchButton");
         Assert.True(Shown(P + "Buy"));

@@ -11,7 +11,7 @@ public class ResearchTests
     private static void OpenResearches()
     {
         OpenMap();
-        Click(MENU + "researchTab");
+        Click(MENU + "genericPanel/researchTab");
     }
 
     private static Color Colour(string path) => Find(path).GetComponent<Graphic>().color;
@@ -23,10 +23,10 @@ public class ResearchTests
     {
         MenuSave.Start("MISSION_1=2 MISSION_2=3", "MINER_UPGRADE");
         OpenMap();
-        Assert.Equal("2", Text(MENU + "researchTab/counter/text"));
-        Click(MENU + "researchTab");
+        Assert.Equal("2", Text(MENU + "genericPanel/researchTab/counter/text"));
+        Click(MENU + "genericPanel/researchTab");
 
-        Assert.False(Interactable(MENU + "researchTab"));
+        Assert.False(Interactable(MENU + "genericPanel/researchTab"));
         Assert.False(Shown(MAP) || Shown(MENU + "survivalPanel") || Shown(I));
         Assert.Equal("Start", Find(R + "animator").GetComponent<Animator>().LastTrigger);
         Assert.Equal("4", Text(R + "points/text"));
@@ -34,6 +34,7 @@ public class ResearchTests
         Assert.Equal(Cyan, Colour(T + "MINER_UPGRADE/name"));
         Assert.Equal(Cyan, Colour(T + "MINER_UPGRADE_WEAPON_UPGRADE"));
         Assert.False(Shown(T + "MINER_UPGRADE/glow"));
+        Assert.Equal(("researched", "research"), (Find(T + "MINER_UPGRADE/circle").GetComponent<Image>().sprite.name, Find(T + "WEAPON_UPGRADE/circle").GetComponent<Image>().sprite.name));
         Assert.Equal(Cyan, Colour(T + "WEAPON_UPGRADE/name"));
         Assert.True(Shown(T + "WEAPON_UPGRADE/glow"));
         Assert.Equal(Grey, Colour(T + "WEAPON_UPGRADE_EMP_MISSILES"));
@@ -46,8 +47,8 @@ public class ResearchTests
     {
         MenuSave.Start("MISSION_1=2", "MINER_UPGRADE,WEAPON_UPGRADE,HIDDEN_BONUS");
         OpenMap();
-        Assert.False(Shown(MENU + "researchTab/counter"));
-        Click(MENU + "researchTab");
+        Assert.False(Shown(MENU + "genericPanel/researchTab/counter"));
+        Click(MENU + "genericPanel/researchTab");
         Assert.Equal("0", Text(R + "points/text"));
 
         MenuSave.Start("MISSION_1=2", "HIDDEN_BONUS");
@@ -74,14 +75,14 @@ public class ResearchTests
         Assert.Equal("Turret upgrade", Text(I + "header"));
         Assert.False(Shown(I + "researchButton"));
         Assert.Equal("2", Text(R + "points/text"));
-        Assert.Equal("1", Text(MENU + "researchTab/counter/text"));
+        Assert.Equal("1", Text(MENU + "genericPanel/researchTab/counter/text"));
         Assert.False(Shown(T + "WEAPON_UPGRADE/glow"));
         Assert.Equal(Cyan, Colour(T + "WEAPON_UPGRADE_EMP_MISSILES"));
 
         Click(MENU + "genericPanel/Back");
-        Assert.True(Shown(C("MISSION_1")) && Shown(MENU + "difficultyDropdown"));
+        Assert.True(Shown(C("MISSION_1")) && Shown(MENU + "genericPanel/difficultyDropdown"));
         Assert.False(Shown(R));
-        Assert.True(Interactable(MENU + "researchTab"));
+        Assert.True(Interactable(MENU + "genericPanel/researchTab"));
     }
 
     private static string C(string key) => MAP + "contentContainer/" + key;
@@ -117,7 +118,7 @@ public class ResearchTests
         Start(save);
         OpenMap();
         Assert.True(Shown(C("MISSION_2") + "/name"));
-        Click(MENU + "researchTab");
+        Click(MENU + "genericPanel/researchTab");
         Assert.Equal("1", Text(R + "points/text"));
         Assert.Equal(Cyan, Colour(T + "MINER_UPGRADE_WEAPON_UPGRADE"));
     }

@@ -118,21 +118,21 @@ public class SettingsTests
     {
         var save = Start();
         CompleteFirstMission();
-        Assert.False(Shown(MENU + "difficultyDropdown"));
+        Assert.False(Shown(MENU + "genericPanel/difficultyDropdown"));
         OpenMap();
-        Assert.Equal("NORMAL", Text(MENU + "difficultyDropdown/label"));
+        Assert.Equal("NORMAL", Text(MENU + "genericPanel/difficultyDropdown/label"));
         Assert.Equal("2", Text(MAP + "contentContainer/MISSION_2/name"));
-        Choose(MENU + "difficultyDropdown", 0);
+        Choose(MENU + "genericPanel/difficultyDropdown", 0);
         Assert.Equal(DifficultyValue.EASY, Difficulty.DifficultyValue);
         Assert.Equal("LOCKED", Text(MAP + "contentContainer/MISSION_2/lock/label"));
-        Assert.False(Shown(MENU + "researchTab/counter"));
-        Choose(MENU + "difficultyDropdown", 1);
+        Assert.False(Shown(MENU + "genericPanel/researchTab/counter"));
+        Choose(MENU + "genericPanel/difficultyDropdown", 1);
         Assert.Equal("2", Text(MAP + "contentContainer/MISSION_2/name"));
-        Assert.Equal("2", Text(MENU + "researchTab/counter/text"));
-        Choose(MENU + "difficultyDropdown", 2);
+        Assert.Equal("2", Text(MENU + "genericPanel/researchTab/counter/text"));
+        Choose(MENU + "genericPanel/difficultyDropdown", 2);
         Click(MENU + "genericPanel/Back", 1);
         Click(MENU + "titlePanel/Survival", 1);
-        Assert.False(Shown(MENU + "difficultyDropdown"));
+        Assert.False(Shown(MENU + "genericPanel/difficultyDropdown"));
 
         Restart(save);
         Assert.Equal(DifficultyValue.HARD, Difficulty.DifficultyValue);

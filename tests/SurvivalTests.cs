@@ -25,7 +25,7 @@ public class SurvivalTests
         Click(MENU + "titlePanel/Survival", 1);
 
         Assert.Equal(GameMode.SURVIVAL, GameModeInitializer.Mode);
-        Assert.False(Shown(MENU + "difficultyDropdown") || Shown(MENU + "survivalPanel/leaderboardUI/loadingIndicator"));
+        Assert.False(Shown(MENU + "genericPanel/difficultyDropdown") || Shown(MENU + "survivalPanel/leaderboardUI/loadingIndicator"));
         Assert.Equal(new[] { "1 Ann 05:00", "2 " + Social.localUser.userName + " 03:20", "3 Cid 02:05", "  " }, Enumerable.Range(1, 4).Select(Row));
         var rows = Find(BOARD).GetComponentsInChildren<UILeaderboardElement>();
         Assert.Equal(new[] { false, true, false }, rows.Take(3).Select(r => ((Image)GameStart.Get(r, "back")).color == Color.yellow));
