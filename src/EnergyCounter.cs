@@ -6,19 +6,15 @@ using UnityEngine;
 /// </summary>
 public class EnergyCounter : MonoBehaviour
 {
-    [SerializeField] private float capacity = 100f;
+    [SerializeField] private ResearchableInt capacity;
     [SerializeField] private float rate = 10f;
-    [SerializeField] private float researchedCapacityMultiplier = 1.5f;
 
     public event Action<float, float> onCounterUpdated;
 
     public float Energy { get; private set; }
 
-    /// <summary>The ENERGY_CAPACITY research raises the capacity.</summary>
-    public float Capacity => Game.Instance != null && Game.Instance.researches != null &&
-                             Game.Instance.researches.IsUnlocked(ResearchType.ENERGY_CAPACITY)
-            ? capacity * researchedCapacityMultiplier
-            : capacity;
+    /// <summary>Researches can raise the capacity.</summary>
+    public float Capacity => capacity;
 
     /// <summary>All or nothing.</summary>
     public bool TryToSpend(float amount)

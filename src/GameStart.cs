@@ -36,6 +36,7 @@ public static class GameStart
         game.researches.researches = GameData.Researches();
         game.dialogs = root.AddComponent<DialogsManager>();
         game.energyCounter = root.AddComponent<EnergyCounter>();
+        Set(game.energyCounter, "capacity", new { baseValue = 100, values = new[] { new { value = 150, research = ResearchType.ENERGY_CAPACITY } } });
         game.camControls = root.AddComponent<CameraControls>();
         root.AddComponent<LocalizationManager>();
         SceneFiller.Fill(root.AddComponent<AudioManager>());

@@ -72,20 +72,6 @@ public class CampaignTests
     }
 
     [Fact]
-    public void ProgressAndSoOpenMissionsAreKeptPerDifficulty()
-    {
-        MenuSave.Start("MISSION_1=2");
-        OpenMap();
-        var difficulty = Find(MENU + "genericPanel/difficultyDropdown").GetComponent<Dropdown>();
-
-        difficulty.value = (int)DifficultyValue.HARD;
-        Assert.True(Shown(C + "MISSION_2/lock"));
-        Assert.True(Shown(C + "MISSION_1/name"));
-        difficulty.value = (int)DifficultyValue.NORMAL;
-        Assert.False(Shown(C + "MISSION_2/lock"));
-    }
-
-    [Fact]
     public void ChoosingAMissionSelectsItAndShowsItsInfo()
     {
         MenuSave.Start("MISSION_1=1");

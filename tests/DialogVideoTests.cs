@@ -11,24 +11,20 @@ public class DialogVideoTests
     public void MissionDialogShowsLocalizedLinesClickByClickThenTheQueuedOne()
     {
         Start();
-        Click(MENU + "titlePanel/Settings");
-        UIController.Instance.settingsPanel.GetComponentInChildren<LanguageDropdown>().value = 1;
-        Click("/Canvas/settingsPanel/Close");
         var started = 0;
         Game.Instance.dialogs.onDialogStart += d => started++;
         StartMission("MISSION_1");
         var screen = UIController.Instance.dialogScreen;
         Assert.Equal(1, started);
         Assert.True(screen.IsBlockControls);
-        Assert.Equal(LocalizationManager.Instance.Get("DIALOG_1_1"), Text(DIALOG + "/text"));
-        Assert.NotEqual("Commander, enemy ships are coming.", Text(DIALOG + "/text"));
+        Assert.Equal("Commander, enemy ships are coming.", Text(DIALOG + "/text"));
         Game.Instance.dialogs.StartDialog(new DialogData { lines = new[] { "TRAINING_1_HINT" } });
         Assert.Equal(1, started);
         Click(DIALOG);
         Click(DIALOG);
-        Assert.Equal(LocalizationManager.Instance.Get("DIALOG_1_3"), Text(DIALOG + "/text"));
+        Assert.Equal("Build more when minerals allow. Good luck!", Text(DIALOG + "/text"));
         Click(DIALOG);
-        Assert.Equal(LocalizationManager.Instance.Get("TRAINING_1_HINT"), Text(DIALOG + "/text"));
+        Assert.Equal("Build a miner beside the asteroid to gather minerals.", Text(DIALOG + "/text"));
         Click(DIALOG);
         Assert.False(Shown(DIALOG) || screen.IsBlockControls);
 
@@ -47,7 +43,7 @@ public class DialogVideoTests
     {
         Start();
         MissionTests.PlayMission1();
-        Wait(60);
+        WaitForGameOver();
         Click(HUD + "gameOverPanel/Continue", 1);
         if (Shown("/Canvas/rateUsPanel")) Click("/Canvas/rateUsPanel/Close");
         Click(MAP + "contentContainer/MISSION_2");

@@ -30,16 +30,20 @@ public class MissionTests
         Assert.Equal(1f, hud.Alpha);
         Assert.Equal(("100", "100", "0"), (Text(HUD + "minerals/text"), Text(HUD + "energy/text"), Text(HUD + "researchPoints/text")));
         Assert.Equal(100f, Bar(hud.GetComponentInChildren<MineralsCounter>()));
-        Assert.True(Game.Instance.energyCounter.TryToSpend(60));
-        Assert.Equal(("40", 40f), (Text(HUD + "energy/text"), Bar(hud.GetComponentInChildren<EnergyCounterUI>())));
         Assert.Equal("00:20", Text(HUD + "waveTimer/timer"));
         Assert.False(Shown(HUD + "enemies/textRoot"));
+        // A node being built pays its energy as it goes.
+        Click(HUD + "buildingsPanel/MINER", 0);
+        ClickWorld(new Vector2(-3, -3), 0);
+        Click(HUD + "buyMenu/Apply", 0);
+        PlayerLoop.Frame();
+        Assert.Equal(("60", "99", 99f), (Text(HUD + "minerals/text"), Text(HUD + "energy/text"), Bar(hud.GetComponentInChildren<EnergyCounterUI>())));
 
         Wait(5);
         Assert.Equal("00:05", Text(HUD + "time/text"));
         Assert.Equal("00:15", Text(HUD + "waveTimer/timer"));
-        Assert.Equal("90", Text(HUD + "energy/text"));
-        Assert.True(int.Parse(Text(HUD + "minerals/text")) > 100);
+        Assert.Equal("100", Text(HUD + "energy/text"));
+        Assert.True(int.Parse(Text(HUD + "minerals/text")) > 60);
         Wait(16);
         Assert.Equal("2", Text(HUD + "enemies/textRoot"));
         Assert.InRange(Text(HUD + "waveTimer/timer"), "00:18", "00:20");
@@ -117,7 +121,7 @@ public class MissionTests
     {
         Start();
         StartMission("MISSION_1");
-        Wait(60);
+        WaitForGameOver();
         var stats = MissionStats.Instance;
         var hud = UIController.Instance.gameUIScreen;
         Assert.Equal("VICTORY", Text(OVER + "header"));
@@ -174,6 +178,21 @@ public class MissionTests
     {
         Input.PressKey(key);
         Wait(0.1f);
+    }
+
+    [Fact]
+    public void ResourcesSpendAllOrNothing()
+    {
+        var resources = new PlayerResources();
+        resources.Add(ResourceType.MINERAL, 30);
+        int spent = 0;
+        resources.onSpent += (type, count) => spent += count;
+
+        Assert.False(resources.TryToSpend(ResourceType.MINERAL, 31));
+        Assert.Equal(30, resources.Count(ResourceType.MINERAL));
+        Assert.True(resources.TryToSpend(ResourceType.MINERAL, 30));
+        Assert.Equal(0, resources.Count(ResourceType.MINERAL));
+        Assert.Equal(30, spent);
     }
 
     [Fact]

@@ -177,7 +177,10 @@ public class NodeTests
         Key(KeyCode.Alpha2);
         ClickWorld(new Vector2(-4, 0));
         Assert.Equal(2, Rings().Length);
-        Node<WeaponStructure>("Turret(Clone)").UpgradeImmediate();
+        Wait(3.5f);
+        ClickWorld(new Vector2(-4, 0));
+        Click(MENU + "feature0", 5.5f);
+        ClickWorld(Map.AlliesObjects.OfType<AllyAttackSpaceshipBehaviour>().First().transform.position);
         Assert.Equal(new[] { 6f, 7f }, Rings().Select(r => r.MaxRadius).OrderBy(r => r));
 
         Node<WeaponStructure>("Turret(Clone)").DestroyImmediate();

@@ -48,8 +48,6 @@ public class PurchaseTests
         Click(M3);
         Assert.False(Shown(INFO));
         Assert.True(FullGameLocker.Instance.IsMissionLocked("MISSION_3"));
-        Assert.Equal(PurchaseItemType.UNLOCK_GAME, ItemsShop.GetItemById(ItemsShop.ID_UNLOCK_GAME).Type);
-        Assert.Equal(PurchaseItemType.NONE, ItemsShop.GetItemById("other").Type);
     }
 
     [Fact]

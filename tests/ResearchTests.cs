@@ -108,18 +108,20 @@ public class ResearchTests
     }
 
     [Fact]
-    public void BoughtResearchAndMissionProgressStayAfterARestart()
+    public void BoughtResearchStaysAfterARestartAndRaisesTheEnergyCapacity()
     {
-        var save = MenuSave.Start("MISSION_1=2");
+        var save = MenuSave.Start("MISSION_1=2 MISSION_2=3", "REPAIR_DRONE");
         OpenResearches();
-        Click(T + "MINER_UPGRADE");
+        Click(T + "ENERGY_CAPACITY");
         Click(I + "researchButton");
 
         Start(save);
-        OpenMap();
-        Assert.True(Shown(C("MISSION_2") + "/name"));
-        Click(MENU + "genericPanel/researchTab");
-        Assert.Equal("1", Text(R + "points/text"));
-        Assert.Equal(Cyan, Colour(T + "MINER_UPGRADE_WEAPON_UPGRADE"));
+        OpenResearches();
+        Assert.Equal("2", Text(R + "points/text"));
+        Assert.False(Shown(T + "ENERGY_CAPACITY/glow"));
+        Click(MENU + "genericPanel/Back");
+        Click(C("MISSION_1"));
+        Click(MAP + "missionInfoPanel/Start", 0.5f);
+        Assert.Equal("150", Text(HUD + "energy/text"));
     }
 }

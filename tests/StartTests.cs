@@ -1,34 +1,20 @@
-using UnityEngine;
+using System.Linq;
 using Xunit;
 using static TestGame;
 
 public class StartTests
 {
     [Fact]
-    public void ResourcesSpendAllOrNothing()
-    {
-        var resources = new PlayerResources();
-        resources.Add(ResourceType.MINERAL, 30);
-        int spent = 0;
-        resources.onSpent += (type, count) => spent += count;
-
-        Assert.False(resources.TryToSpend(ResourceType.MINERAL, 31));
-        Assert.Equal(30, resources.Count(ResourceType.MINERAL));
-        Assert.True(resources.TryToSpend(ResourceType.MINERAL, 30));
-        Assert.Equal(0, resources.Count(ResourceType.MINERAL));
-        Assert.Equal(30, spent);
-    }
-
-    [Fact]
-    public void StartBuildsTheMainSceneWithTheMenuShown()
+    public void StartShowsTheTitleMenuAndAMissionKeyLoadsItsScene()
     {
         Start();
+        Assert.Equal(new[] { "PLAY", "SURVIVAL", "TRAINING", "SETTINGS" }, new[] { "Play", "Survival", "Training", "Settings" }.Select(b => Text(MENU + "titlePanel/" + b + "/label")));
+        Assert.False(Shown(MAP) || Shown(HUD));
 
-        Assert.NotNull(Game.Instance);
-        Assert.NotNull(UIController.Instance);
-        Assert.True(UIController.Instance.mainMenuScreen.isActiveAndEnabled);
-        Assert.Equal("PLAY", Text(MENU + "titlePanel/Play/label"));
-        Assert.False(Shown(MAP));
-        Assert.False(Shown(HUD));
+        StartMission("MISSION_1");
+        var map = Game.Instance.map;
+        Assert.Equal(new[] { "Base", "Miner(Clone)", "Turret(Clone)" }, map.NodeStructures.Select(n => n.name));
+        Assert.Equal(2, map.AlliesObjects.OfType<AllyAttackSpaceshipBehaviour>().Count(s => s.defenseTarget == map.NodeStructures[0]));
+        Assert.Single(map.NeutralObjects.OfType<ResourceObject>());
     }
 }

@@ -52,6 +52,13 @@ public static class TestGame
 
     public static void Wait(float seconds) => PlayerLoop.Run(seconds);
 
+    /// <summary>Waits for the mission's end, however long its last fight lasts, and its panel's fade.</summary>
+    public static void WaitForGameOver()
+    {
+        for (var i = 0; i < 200 && !Shown(HUD + "gameOverPanel"); i++) Wait(1);
+        Wait(2);
+    }
+
     /// <summary>
     /// Play, then the campaign map's mission button.
     /// </summary>

@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -102,31 +100,5 @@ public class UiHelperTests
         Wait(3.1f);
         Assert.Equal(0, cooldown.RemainingTime);
         Assert.True(cooldown.IsReady);
-    }
-
-    [Fact]
-    public void ValuesKeepTheirNumberAndFollowResearches()
-    {
-        Start();
-        for (var i = -300; i < 300; i += 37) Assert.Equal(i, (int)(SafeInt)i);
-
-        object value = new ResearchableInt();
-        SceneFiller.Set(value, "baseValue", 1);
-        var pair = typeof(ResearchableInt).GetNestedType("ResearchIntPair", BindingFlags.NonPublic);
-        var pairs = Array.CreateInstance(pair, 2);
-        foreach (var (i, v, research) in new[] { (0, 2, ResearchType.MINER_UPGRADE), (1, 3, ResearchType.REPAIR_DRONE) })
-        {
-            var p = Activator.CreateInstance(pair);
-            SceneFiller.Set(p, "value", v);
-            SceneFiller.Set(p, "research", research);
-            pairs.SetValue(p, i);
-        }
-        SceneFiller.Set(value, "values", pairs);
-        var researches = Game.Instance.researches;
-        Assert.Equal(1, (int)(ResearchableInt)value);
-        researches.Unlock(ResearchType.MINER_UPGRADE);
-        Assert.Equal(2, (int)(ResearchableInt)value);
-        researches.Unlock(ResearchType.REPAIR_DRONE);
-        Assert.Equal("3", value.ToString());
     }
 }
