@@ -60,12 +60,15 @@ public class CampaignTests
         Assert.Equal(2, Icons(C + "MISSION_1/rewardBar").Length);
         Assert.Equal(3, Icons(C + "MISSION_2/rewardBar").Length);
         Assert.Equal(Grey, Button("MISSION_3").Color);
-        // Scrolled to centre the last open mission (at 1200 in a 2400 wide content, a 1920 wide panel).
-        Assert.Equal(-240, ((RectTransform)Find(MAP + "contentContainer").transform).anchoredPosition.x, 3);
+        // Scrolled to centre the last open mission (at 1200 in a 2400 wide content, a 1920 wide panel), each time.
+        var content = (RectTransform)Find(MAP + "contentContainer").transform;
+        Assert.Equal(-240, content.anchoredPosition.x, 3);
 
         Click(MENU + "genericPanel/Back", 1);
         Assert.True(Shown(MENU + "titlePanel/Play"));
         Assert.False(Shown(MAP) || Shown(MENU + "genericPanel"));
+        OpenMap();
+        Assert.Equal(-240, content.anchoredPosition.x, 3);
     }
 
     [Fact]

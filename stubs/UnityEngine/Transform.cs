@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine's API: Transform and RectTransform (world position is stored; children do not follow a moving parent).
+// Plain stand-in for the Unity engine's API: Transform and RectTransform.
 using System;
 using System.Collections.Generic;
 
@@ -8,26 +8,25 @@ namespace UnityEngine
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
-        [NonSerialized] private Vector3 m_Position;
-        [NonSerialized] private Quaternion m_Rotation = Quaternion.identity;
+        [NonSerialized] private Vector3 m_LocalPosition;
+        [NonSerialized] private Quaternion m_LocalRotation = Quaternion.identity;
         [NonSerialized] private Vector3 m_Scale = Vector3.one;
 
-        public Vector3 position { get => m_Position; set => m_Position = value; }
-        public Quaternion rotation { get => m_Rotation; set => m_Rotation = value; }
+        // World values are worked out through the parents, so children follow a moving parent.
+        public Vector3 position
+        {
+            get => m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition);
+            set => m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
+            set => m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
+        }
         public Vector3 localScale { get => m_Scale; set => m_Scale = value; }
-        public Vector3 localPosition
-        {
-            get => m_Parent == null ? m_Position : m_Parent.InverseTransformPoint(m_Position);
-            set => m_Position = m_Parent == null ? value : m_Parent.TransformPoint(value);
-        }
-        public Quaternion localRotation
-        {
-            get => m_Parent == null ? m_Rotation : Quaternion.Inverse(m_Parent.m_Rotation) * m_Rotation;
-            set => m_Rotation = m_Parent == null ? value : m_Parent.m_Rotation * value;
-        }
-        public Vector3 eulerAngles { get => m_Rotation.eulerAngles; set => m_Rotation = Quaternion.Euler(value); }
-        public Vector3 up { get => m_Rotation * Vector3.up; set => m_Rotation = Quaternion.LookRotation(Vector3.forward, value); }
-        public Vector3 right => m_Rotation * Vector3.right;
+        public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
+        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
+        public Vector3 up => rotation * Vector3.up;
 
         public Transform parent { get => m_Parent; set => SetParent(value); }
         public Transform root => m_Parent == null ? this : m_Parent.root;
@@ -38,7 +37,7 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == m_Parent) return;
-            var lp = localPosition; var lr = localRotation;
+            var wp = position; var wr = rotation;
             var go = gameObject;
             bool was = go.activeInHierarchy;
             var oldScene = root.gameObject.sceneData;
@@ -46,13 +45,12 @@ namespace UnityEngine
             m_Parent = p;
             if (p != null) p.children.Add(this);
             else go.sceneData = oldScene;
-            if (!worldPositionStays) { localPosition = lp; localRotation = lr; }
+            if (worldPositionStays) { position = wp; rotation = wr; }
             bool now = go.activeInHierarchy;
             if (!was && now) PlayerLoop.Activate(go);
             else if (was && !now) PlayerLoop.Deactivate(go, !go.IsAsset);
         }
 
-        public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null) return;
@@ -62,10 +60,15 @@ namespace UnityEngine
         public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
-        public Vector3 TransformPoint(Vector3 p) => m_Position + m_Rotation * Vector3.Scale(m_Scale, p);
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            var v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_Scale, p);
+            return m_Parent == null ? v : m_Parent.TransformPoint(v);
+        }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            var v = Quaternion.Inverse(m_Rotation) * (p - m_Position);
+            if (m_Parent != null) p = m_Parent.InverseTransformPoint(p);
+            var v = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
             return new Vector3(Div(v.x, m_Scale.x), Div(v.y, m_Scale.y), Div(v.z, m_Scale.z));
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
