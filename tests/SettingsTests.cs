@@ -56,13 +56,14 @@ public class SettingsTests
         Assert.Equal("1366 x 768", Text(SETTINGS + "resolutionDropDown/label"));
         Assert.Equal((1366, 768, false), (Screen.width, Screen.height, Screen.fullScreen));
         Click(SETTINGS + "Close");
-        Screen.SetResolution(1920, 1080, true);
 
         Restart(save);
         Assert.True(AudioManager.Instance.MusicMuted);
         Assert.Equal(0.3f, AudioManager.Instance.SoundVolume, 3);
         Assert.False(GraphicsManager.Instance.DisplacementEffect);
         Assert.False(Screen.fullScreen);
+        Click(MENU + "titlePanel/Settings");
+        Assert.Equal("1366 x 768", Text(SETTINGS + "resolutionDropDown/label"));
         Screen.fullScreen = true;
     }
 

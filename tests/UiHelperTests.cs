@@ -21,7 +21,7 @@ public class UiHelperTests
     public void SmallWideScreensGetTheScaledLayout()
     {
         Screen.dpi = 400;
-        Start();
+        var save = Start();
         var play = Get<Text>(PLAY);
         Assert.Equal(20, play.fontSize);
         StartMission("MISSION_1");
@@ -32,10 +32,9 @@ public class UiHelperTests
         Assert.Equal(Vector3.one, Find(HUD + "buildingsPanel").transform.localScale);
         Assert.True(Get<MiniMap>(HUD + "miniMap").enabled);
 
-        Screen.height = 1200;
-        Start();
+        Screen.SetResolution(1920, 1200, true);
+        Start(save);
         Assert.Equal(14, Get<Text>(PLAY).fontSize);
-        Screen.height = 1080;
         Screen.dpi = 96;
     }
 

@@ -42,24 +42,26 @@ namespace UnityEngine
 
     public struct Resolution
     {
-        public int width, height, refreshRate;
+        public int width, height;
     }
 
+    // The chosen resolution is kept in the PlayerPrefs, so that the game starts at it again.
     public static class Screen
     {
-        public static int width { get; set; } = 1920;
-        public static int height { get; set; } = 1080;
+        private const string WidthKey = "screen width", HeightKey = "screen height";
+        public static int width => PlayerPrefs.GetInt(WidthKey, 1920);
+        public static int height => PlayerPrefs.GetInt(HeightKey, 1080);
         public static float dpi { get; set; } = 96;
         public static bool fullScreen { get; set; } = true;
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-        public static Resolution[] resolutions { get; set; } =
+        public static Resolution currentResolution => new Resolution { width = width, height = height };
+        public static Resolution[] resolutions { get; } =
         {
-            new Resolution { width = 1280, height = 720, refreshRate = 60 },
-            new Resolution { width = 1366, height = 768, refreshRate = 60 },
-            new Resolution { width = 1600, height = 900, refreshRate = 60 },
-            new Resolution { width = 1920, height = 1080, refreshRate = 60 },
+            new Resolution { width = 1280, height = 720 },
+            new Resolution { width = 1366, height = 768 },
+            new Resolution { width = 1600, height = 900 },
+            new Resolution { width = 1920, height = 1080 },
         };
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, bool full) { PlayerPrefs.SetInt(WidthKey, w); PlayerPrefs.SetInt(HeightKey, h); fullScreen = full; }
     }
 
     public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
