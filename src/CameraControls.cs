@@ -8,8 +8,6 @@ using UnityEngine;
 /// </summary>
 public class CameraControls : MonoBehaviour
 {
-    [SerializeField] private Camera cam;
-    [SerializeField] private float baseSize = 5f;
     [SerializeField] private float zoom = 1f;
     [SerializeField] private float minZoom = 0.5f;
     [SerializeField] private float maxZoom = 2f;
@@ -40,7 +38,6 @@ public class CameraControls : MonoBehaviour
         var newZoom = Mathf.Clamp(zoom - scrollDelta * zoomStep, minZoom, maxZoom);
         if (newZoom == zoom) return;
         zoom = newZoom;
-        if (cam != null) cam.orthographicSize = baseSize * zoom;
         onZoomChanged?.Invoke();
     }
 }

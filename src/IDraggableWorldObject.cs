@@ -3,5 +3,4 @@ using UnityEngine;
 public interface IDraggableWorldObject
 {
     void OnDragMove(Vector2 worldPosition);
-    void OnDragFinish();
 }

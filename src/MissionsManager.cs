@@ -66,8 +66,6 @@ public class MissionsManager : MonoBehaviour, ISavable
         }
         else if (survivalMissions.Contains(data))
         {
-            // Without a board set in the scene, one with the default id is made here.
-            if (!leaderboards) leaderboards = gameObject.AddComponent<Leaderboards>();
             leaderboards.ReportSurvivalTime(MissionStats.Instance.Time);
         }
 

@@ -113,9 +113,4 @@ public class NodeBehaviour : SpaceObjectBehaviour, ISelectableWorldObject, IDrag
     {
         transform.position = worldPosition;
     }
-
-    public virtual void OnDragFinish()
-    {
-        // Dropped where it was last moved; the buy menu decides whether it gets built.
-    }
 }

@@ -13,7 +13,6 @@ public class WorldInputsManager : MonoSingletone<WorldInputsManager>, IPointerCl
 
     private NodeBehaviour draggedNode;
     private SpaceObjectBehaviour selected;
-    private Vector3 lastPointer;
 
     public event Action<bool> onDraggingControlsEnabled;
     public event Action onWorldClick;
@@ -21,7 +20,7 @@ public class WorldInputsManager : MonoSingletone<WorldInputsManager>, IPointerCl
     public bool IsDragging => draggedNode != null;
 
     /// <summary>
-    /// The node follows the pointer until the next world click drops it there.
+    /// The next world click drops the node there.
     /// </summary>
     public void EnableObjectDraggingControls(NodeBehaviour node)
     {
@@ -46,7 +45,6 @@ public class WorldInputsManager : MonoSingletone<WorldInputsManager>, IPointerCl
         {
             var node = draggedNode;
             node.OnDragMove(point);
-            node.OnDragFinish();
             DisableObjectDraggingControls();
             Game.Instance.events.dragFinish.Publish(node);
             return;
@@ -66,17 +64,6 @@ public class WorldInputsManager : MonoSingletone<WorldInputsManager>, IPointerCl
     public void OnScroll(PointerEventData eventData)
     {
         Game.Instance.camControls.ZoomBy(eventData.scrollDelta.y);
-    }
-
-    private void Update()
-    {
-        // The dragged node follows the pointer when it moves.
-        var pointer = Input.mousePosition;
-        if (IsDragging && pointer != lastPointer && Camera.main != null)
-        {
-            draggedNode.OnDragMove(Camera.main.ScreenToWorldPoint(pointer));
-        }
-        lastPointer = pointer;
     }
 
     /// <summary>

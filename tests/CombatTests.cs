@@ -26,7 +26,7 @@ public class CombatTests
     }
 
     private static int Active(string prefab, bool pooled = false) =>
-            Map.GetComponentsInChildren<Transform>(pooled).Count(t => t.name == prefab + "(Clone)");
+            Map.GetComponentsInChildren<Transform>(pooled).Count(t => t.name == prefab);
 
     private static float NodesHealth() => Map.NodeStructures.Sum(n => n.Health);
 

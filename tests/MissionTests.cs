@@ -60,11 +60,11 @@ public class MissionTests
         PlayMission1();
         Wait(20);
         Assert.Equal(Enumerable.Range(1, 20).Reverse().Select(i => (float)i).Append(-1f), timers.Take(21));
-        Assert.Equal(new[] { "laser", "laser" }, ships.Select(s => s.name.Substring(0, s.name.IndexOf('('))));
+        Assert.Equal(new[] { "laser", "laser" }, ships.Select(s => s.name));
         Assert.All(ships, s => Assert.InRange(((Vector2)s.transform.position).magnitude, 16f, 20.01f));
         Assert.Equal(2, starts);
         Wait(21);
-        Assert.Equal(new[] { "laser", "laser", "laser", "kamikaze", "laser" }, ships.Select(s => s.name.Substring(0, s.name.IndexOf('('))));
+        Assert.Equal(new[] { "laser", "laser", "laser", "kamikaze", "laser" }, ships.Select(s => s.name));
         Assert.Equal(2, starts);
     }
 

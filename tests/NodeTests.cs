@@ -176,10 +176,10 @@ public class NodeTests
         Key(KeyCode.Alpha2);
         ClickWorld(new Vector2(-4, 0));
         Assert.Equal(2, Rings().Length);
-        Node<WeaponStructure>("Turret(Clone)").UpgradeImmediate();
+        Node<WeaponStructure>("Turret").UpgradeImmediate();
         Assert.Equal(new[] { 6f, 7f }, Rings().Select(r => r.MaxRadius).OrderBy(r => r));
 
-        Node<WeaponStructure>("Turret(Clone)").DestroyImmediate();
+        Node<WeaponStructure>("Turret").DestroyImmediate();
         Wait(0.1f);
         Assert.Single(Rings());
         Key(KeyCode.R);

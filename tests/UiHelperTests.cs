@@ -28,13 +28,13 @@ public class UiHelperTests
         Assert.Equal(new Vector3(1.5f, 1.5f, 1), Find(HUD + "buildingsPanel").transform.localScale);
         Assert.False(Get<MiniMap>(HUD + "miniMap").enabled);
         foreach (var scaler in Find("/Canvas").GetComponentsInChildren<UIScalerBase>(true)) scaler.ResetScale();
-        Assert.Equal(14, play.fontSize);
+        Assert.Equal(16, play.fontSize);
         Assert.Equal(Vector3.one, Find(HUD + "buildingsPanel").transform.localScale);
         Assert.True(Get<MiniMap>(HUD + "miniMap").enabled);
 
         Screen.SetResolution(1920, 1200, true);
         Start(save);
-        Assert.Equal(14, Get<Text>(PLAY).fontSize);
+        Assert.Equal(16, Get<Text>(PLAY).fontSize);
         Screen.dpi = 96;
     }
 

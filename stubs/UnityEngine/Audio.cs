@@ -23,10 +23,7 @@ namespace UnityEngine
         public float time { get; set; }
         public void Play() { if (clip != null) Played.Add(clip); isPlaying = clip != null; time = 0; }
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = clip != null;
         public void PlayOneShot(AudioClip clip) { if (clip != null) Played.Add(clip); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
 
         private void Update()
         {

@@ -21,12 +21,10 @@ namespace UnityEngine
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentsInParent<T>(includeInactive);
     }
 
     public class Behaviour : Component
@@ -57,7 +55,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError($"Coroutine couldn't be started because the the game object '{name}' is inactive!");
+                Debug.LogError("StartCoroutine: " + name + " is not active, so the routine does not run");
                 return null;
             }
             var c = new Coroutine(this, routine);
@@ -67,7 +65,6 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
-        public void StopCoroutine(IEnumerator routine) => coroutines.Find(c => c.root == routine)?.Stop();
         public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) c.Stop(); }
 
     }

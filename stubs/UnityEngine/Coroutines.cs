@@ -7,14 +7,6 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     // Polled once a frame through keepWaiting.
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -26,41 +18,25 @@ namespace UnityEngine
 
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
+        private readonly float waitTime;
         private float until = -1;
-        public float waitTime { get; set; }
         public WaitForSecondsRealtime(float time) { waitTime = time; }
         public override bool keepWaiting
         {
             get
             {
-                if (until < 0) until = Time.realtimeSinceStartup + waitTime;
-                if (Time.realtimeSinceStartup < until) return true;
+                if (until < 0) until = Time.unscaledTime + waitTime;
+                if (Time.unscaledTime < until) return true;
                 until = -1;
                 return false;
             }
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         private Action<AsyncOperation> m_Completed;
         public bool isDone { get; private set; }
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
         // Like Unity, a handler added after completion is called at once.
         public event Action<AsyncOperation> completed
         {
@@ -78,16 +54,14 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         private object wait;
-        private float waitUntil;
         private int stepFrame = -1;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            this.owner = owner; root = routine;
+            this.owner = owner;
             stack.Push(routine);
         }
 
@@ -98,14 +72,11 @@ namespace UnityEngine
             PlayerLoop.coroutines.Remove(this);
         }
 
-        internal bool Ready(bool endOfFrame)
+        internal bool Ready()
         {
-            if (done) return false;
-            if (wait is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame || stepFrame == Time.frameCount) return false;
+            if (done || stepFrame == Time.frameCount) return false;
             switch (wait)
             {
-                case WaitForSeconds _: return Time.time >= waitUntil;
                 case Coroutine c: return c.done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
@@ -132,7 +103,6 @@ namespace UnityEngine
                 var cur = top.Current;
                 if (cur is IEnumerator inner && !(top is CustomYieldInstruction)) { stack.Push(inner); continue; }
                 wait = cur;
-                if (cur is WaitForSeconds w) waitUntil = Time.time + w.seconds;
                 return;
             }
         }

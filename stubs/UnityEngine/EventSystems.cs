@@ -8,9 +8,7 @@ namespace UnityEngine.EventSystems
     {
         protected virtual void Awake() { }
         protected virtual void OnEnable() { }
-        protected virtual void Start() { }
         protected virtual void OnDisable() { }
-        protected virtual void OnDestroy() { }
         public virtual bool IsActive() => isActiveAndEnabled;
     }
 
@@ -27,13 +25,9 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 scrollDelta { get; set; }
-        public InputButton button { get; set; }
-        public int clickCount { get; set; }
-        public GameObject pointerPress { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
     }
 
@@ -42,10 +36,7 @@ namespace UnityEngine.EventSystems
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
 
     public static class ExecuteEvents
@@ -56,7 +47,6 @@ namespace UnityEngine.EventSystems
         public static readonly EventFunction<IPointerEnterHandler> pointerEnterHandler = (h, d) => h.OnPointerEnter((PointerEventData)d);
         public static readonly EventFunction<IPointerExitHandler> pointerExitHandler = (h, d) => h.OnPointerExit((PointerEventData)d);
         public static readonly EventFunction<IPointerDownHandler> pointerDownHandler = (h, d) => h.OnPointerDown((PointerEventData)d);
-        public static readonly EventFunction<IPointerUpHandler> pointerUpHandler = (h, d) => h.OnPointerUp((PointerEventData)d);
         public static readonly EventFunction<IBeginDragHandler> beginDragHandler = (h, d) => h.OnBeginDrag((PointerEventData)d);
         public static readonly EventFunction<IScrollHandler> scrollHandler = (h, d) => h.OnScroll((PointerEventData)d);
 
@@ -97,26 +87,15 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; private set; }
         private static GameObject hovered;
 
         protected override void OnEnable() { base.OnEnable(); current = this; }
         protected override void OnDisable() { if (current == this) current = null; base.OnDisable(); }
 
-        public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
         public bool IsPointerOverGameObject(int pointerId) => hovered != null && hovered.activeInHierarchy;
 
-        // Unity's raycaster skips objects under a CanvasGroup that does not block raycasts.
-        static bool Hittable(GameObject go)
-        {
-            if (go == null || !go.activeInHierarchy) return false;
-            foreach (var g in go.GetComponentsInParent<CanvasGroup>())
-            {
-                if (!g.blocksRaycasts) return false;
-                if (g.ignoreParentGroups) break;
-            }
-            return true;
-        }
+        static bool Hittable(GameObject go) => go != null && go.activeInHierarchy;
 
         static PointerEventData Data(GameObject target, Vector2? worldPosition)
         {
@@ -124,11 +103,11 @@ namespace UnityEngine.EventSystems
             var hit = new RaycastResult { gameObject = target, worldPosition = p };
             return new PointerEventData(current)
             {
-                position = p, button = PointerEventData.InputButton.Left, clickCount = 1, pointerCurrentRaycast = hit,
+                position = p, pointerCurrentRaycast = hit,
             };
         }
 
-        // Host: a left click on target (pointer down, up, then click), delivered up the hierarchy as the input module does.
+        // Host: a click on target (pointer down, then click), delivered up the hierarchy as the input module does.
         public static void Click(GameObject target, Vector2? worldPosition = null)
         {
             if (!Hittable(target)) return;
@@ -136,8 +115,6 @@ namespace UnityEngine.EventSystems
             var d = Data(target, worldPosition);
             var press = ExecuteEvents.ExecuteHierarchy(target, d, ExecuteEvents.pointerDownHandler)
                 ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
-            d.pointerPress = press;
-            if (press != null) ExecuteEvents.Execute(press, d, ExecuteEvents.pointerUpHandler);
             var click = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
             if (click != null && click == press) ExecuteEvents.Execute(click, d, ExecuteEvents.pointerClickHandler);
         }

@@ -13,15 +13,13 @@ namespace UnityEngine
         [NonSerialized] internal SceneData sceneData;
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             var t = new RectTransform();
             t.Attach(this);
             sceneData = PlayerLoop.building ?? SceneManager.active;
             PlayerLoop.objects.Add(this);
-            foreach (var c in components) AddComponent(c);
         }
 
         // A prefab asset: it and what is parented under it never get lifecycle messages.
@@ -33,12 +31,10 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
         public bool activeSelf => m_Active;
         internal bool ActiveChain => m_Active && (transform.parent == null || transform.parent.gameObject.ActiveChain);
         internal bool IsAsset => transform.root.gameObject.isAsset;
         public bool activeInHierarchy => !destroyed && ActiveChain && !IsAsset;
-        public Scene scene => new Scene(transform.root.gameObject.sceneData);
 
         public void SetActive(bool value)
         {
@@ -82,12 +78,6 @@ namespace UnityEngine
         {
             for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
             return default;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var r = new List<T>();
-            for (var t = transform; t != null; t = t.parent) r.AddRange(t.gameObject.GetComponents<T>());
-            return r.ToArray();
         }
 
         // Finds an active object by name, or by a path like "/A/B".

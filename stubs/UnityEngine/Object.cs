@@ -19,15 +19,12 @@ namespace UnityEngine
         // By reference, so List.Remove never takes another destroyed object for this one.
         public override bool Equals(object o) => ReferenceEquals(this, o) || o == null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         // Deferred to the end of the frame.
         public static void Destroy(Object obj) { if (obj) PlayerLoop.toDestroy.Add(obj); }
-        public static void DestroyImmediate(Object obj) => PlayerLoop.DestroyNow(obj);
 
-        public static Object Instantiate(Object original) => Instantiate(original, null);
         public static Object Instantiate(Object original, Transform parent) =>
-            original ? PlayerLoop.Clone(original, parent) : throw new ArgumentException("The Object you want to instantiate is null.");
+            original ? PlayerLoop.Clone(original, parent) : throw new ArgumentException("Instantiate: nothing to copy");
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
 

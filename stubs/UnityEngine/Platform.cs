@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
@@ -29,13 +28,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool verbose;
-        public static void Log(object message) { if (verbose) Console.Error.WriteLine(message); }
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
+        // Plain log lines are not shown; errors go to standard error.
+        public static void Log(object message) { }
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
     }
@@ -64,24 +59,18 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool full) { PlayerPrefs.SetInt(WidthKey, w); PlayerPrefs.SetInt(HeightKey, h); fullScreen = full; }
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-
     public static class Application
     {
         private static string m_PersistentDataPath = Path.Combine(Path.GetTempPath(), "spacegame-data");
         public static string version => "1.0";
         public static string identifier => "com.example.spacegame";
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isMobilePlatform => false;
         public static string streamingAssetsPath => AppContext.BaseDirectory + "StreamingAssets";
         public static string persistentDataPath
         {
             get { Directory.CreateDirectory(m_PersistentDataPath); return m_PersistentDataPath; }
             set => m_PersistentDataPath = value;
         }
-        public static event Action quitting;
         public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
-        public static void Quit() => quitting?.Invoke();
     }
 
     // Kept in persistentDataPath/playerprefs.json, written on every change.
@@ -115,8 +104,6 @@ namespace UnityEngine
             Prefs.TryGetValue(key, out var v) ? v is float f ? f : v is int i ? i : defaultValue : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
-        public static void DeleteAll() { Prefs.Clear(); Save(); }
         public static void Save() => System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Prefs));
     }
 }

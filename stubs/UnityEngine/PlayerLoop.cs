@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public static class PlayerLoop
     {
-        public static float FrameTime = 1 / 30f;
+        const float FrameTime = 1 / 30f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
@@ -39,11 +39,10 @@ namespace UnityEngine
                 if (!b.started && b.awoken && b.isActiveAndEnabled) { b.started = true; StartMessage(b); }
             foreach (var b in behaviours.ToArray())
                 if (b.started && b.isActiveAndEnabled) Send(b, "Update");
-            foreach (var c in coroutines.ToArray()) if (c.Ready(false)) c.Step();
+            foreach (var c in coroutines.ToArray()) if (c.Ready()) c.Step();
             foreach (var b in behaviours.ToArray())
                 if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
             UI.Graphic.RebuildDirty();
-            foreach (var c in coroutines.ToArray()) if (c.Ready(true)) c.Step();
             while (toDestroy.Count > 0)
             {
                 var o = toDestroy[0]; toDestroy.RemoveAt(0);
@@ -139,7 +138,7 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                if (c is Transform) { Debug.LogError("Destroying the transform component is not permitted."); return; }
+                if (c is Transform) { Debug.LogError("Destroy: a Transform goes only with its GameObject"); return; }
                 if (c is Behaviour b)
                 {
                     if (b.enabledState) { b.enabledState = false; Send(b, "OnDisable"); }
@@ -232,7 +231,6 @@ namespace UnityEngine
             }
             var copy = (Object)New(original.GetType());
             CopyFields(original, copy, new Dictionary<Object, Object>(), 0, true);
-            copy.name = original.name + "(Clone)";
             return copy;
         }
 
@@ -252,7 +250,7 @@ namespace UnityEngine
                     if (p != null) gt.SetParent(p, false);
                     g.m_Active = s.m_Active;
                     gt.localPosition = st.localPosition; gt.localRotation = st.localRotation; gt.localScale = st.localScale;
-                    gt.anchorMin = st.anchorMin; gt.anchorMax = st.anchorMax; gt.pivot = st.pivot; gt.sizeDelta = st.sizeDelta;
+                    gt.sizeDelta = st.sizeDelta;
                     foreach (var c in s.components.Skip(1))
                     {
                         var n = (Component)Activator.CreateInstance(c.GetType(), true);
@@ -264,7 +262,6 @@ namespace UnityEngine
                     return g;
                 }
                 root = Make(src, parent);
-                root.name = src.name + "(Clone)";
                 foreach (var (s, n) in pairs) { CopyFields(s, n, map, 0, true); InitSerialized(n, 0); }
             }
             finally { Flush(); }

@@ -29,11 +29,9 @@ namespace UnityEngine
             callback?.Invoke(true);
         }
 
-        internal static Score[] Scores(string board) => Read().Where(e => e.board == board).OrderByDescending(e => e.value)
-            .Select((e, i) => new Score(board, e.value, e.userID, e.userName, i + 1)).ToArray();
-
-        public static void LoadScores(string board, Action<IScore[]> callback) => callback?.Invoke(Scores(board));
-        public static ILeaderboard CreateLeaderboard() => new Leaderboard();
+        // Ranked 1..n by value, highest first.
+        public static void LoadScores(string board, Action<IScore[]> callback) => callback?.Invoke(Read().Where(e => e.board == board)
+            .OrderByDescending(e => e.value).Select((e, i) => (IScore)new Score(e.value, e.userID, i + 1)).ToArray());
         public static void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
         {
             var all = Read();
@@ -44,15 +42,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SocialPlatforms
 {
-    public enum UserScope { Global, FriendsOnly }
-    public enum TimeScope { Today, Week, AllTime }
-
-    public struct Range
-    {
-        public int from, count;
-        public Range(int fromValue, int valueCount) { from = fromValue; count = valueCount; }
-    }
-
     public interface IUserProfile
     {
         string userName { get; }
@@ -67,25 +56,9 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IScore
     {
-        string leaderboardID { get; set; }
-        long value { get; set; }
+        long value { get; }
         string userID { get; }
         int rank { get; }
-        string formattedValue { get; }
-        DateTime date { get; }
-        void ReportScore(Action<bool> callback);
-    }
-
-    public interface ILeaderboard
-    {
-        string id { get; set; }
-        UserScope userScope { get; set; }
-        Range range { get; set; }
-        TimeScope timeScope { get; set; }
-        bool loading { get; }
-        IScore localUserScore { get; }
-        IScore[] scores { get; }
-        void LoadScores(Action<bool> callback);
     }
 
     internal sealed class LocalUser : ILocalUser
@@ -105,37 +78,9 @@ namespace UnityEngine.SocialPlatforms
 
     internal sealed class Score : IScore
     {
-        public Score(string board, long value, string userID, string userName, int rank)
-        {
-            leaderboardID = board; this.value = value; this.userID = userID; this.userName = userName; this.rank = rank;
-        }
-        public string leaderboardID { get; set; }
-        public long value { get; set; }
+        public Score(long value, string userID, int rank) { this.value = value; this.userID = userID; this.rank = rank; }
+        public long value { get; }
         public string userID { get; }
-        public string userName { get; }
         public int rank { get; }
-        public string formattedValue => value.ToString();
-        public DateTime date { get; } = DateTime.Now;
-        public void ReportScore(Action<bool> callback) => Social.ReportScore(value, leaderboardID, callback);
-    }
-
-    internal sealed class Leaderboard : ILeaderboard
-    {
-        public string id { get; set; }
-        public UserScope userScope { get; set; }
-        public Range range { get; set; } = new Range(1, 10);
-        public TimeScope timeScope { get; set; } = TimeScope.AllTime;
-        public bool loading { get; private set; }
-        public IScore localUserScore { get; private set; }
-        public IScore[] scores { get; private set; } = new IScore[0];
-
-        // Scores ranked 1..n by value, descending; `range` picks the page (from is 1-based).
-        public void LoadScores(Action<bool> callback)
-        {
-            var all = Social.Scores(id);
-            localUserScore = all.FirstOrDefault(s => s.userID == Social.localUser.id);
-            scores = all.Skip(Math.Max(0, range.from - 1)).Take(range.count > 0 ? range.count : int.MaxValue).ToArray();
-            callback?.Invoke(true);
-        }
     }
 }

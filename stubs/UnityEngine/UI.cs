@@ -9,7 +9,6 @@ namespace UnityEngine
     public struct UIVertex
     {
         public Vector3 position;
-        public Color color;
         public Vector2 uv0, uv1;
     }
 }
@@ -20,10 +19,8 @@ namespace UnityEngine.UI
     {
         private readonly List<UIVertex> verts = new List<UIVertex>();
         private readonly List<int> indices = new List<int>();
-        public int currentVertCount => verts.Count;
         public void Clear() { verts.Clear(); indices.Clear(); }
         public void AddVert(UIVertex v) => verts.Add(v);
-        public void AddVert(Vector3 position, Color color, Vector2 uv0) => verts.Add(new UIVertex { position = position, color = color, uv0 = uv0 });
         public void AddTriangle(int a, int b, int c) { indices.Add(a); indices.Add(b); indices.Add(c); }
     }
 
@@ -32,47 +29,26 @@ namespace UnityEngine.UI
         public static void MarkLayoutForRebuild(RectTransform rect) { }
     }
 
-    // Mesh and material are rebuilt at the end of a frame in which they were made dirty, as Unity's canvas does.
-    [RequireComponent(typeof(CanvasRenderer))]
+    // A graphic made dirty (enabled, or its look changed) has its mesh and material built again at the end of the frame.
     public abstract class Graphic : UIBehaviour
     {
         internal static readonly List<Graphic> dirty = new List<Graphic>();
-        private static Material s_Default;
         private Color m_Color = Color.white;
-        private Material m_Material;
+        [NonSerialized] private Material m_Material;
         [NonSerialized] private bool vertsDirty, materialDirty;
 
         public virtual Color color { get => m_Color; set { if (m_Color == value) return; m_Color = value; SetVerticesDirty(); } }
         public RectTransform rectTransform => (RectTransform)transform;
         public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
-        public static Material defaultGraphicMaterial => s_Default ??= new Material(Shader.Find("UI/Default"));
-        public virtual Material defaultMaterial => defaultGraphicMaterial;
-        public virtual Material material { get => m_Material ?? defaultMaterial; set { m_Material = value; SetMaterialDirty(); } }
-        public virtual Material materialForRendering => material;
+        // Each graphic draws with a blank material of its own.
+        public Material materialForRendering => m_Material ??= new Material();
 
-        protected override void OnEnable() { base.OnEnable(); SetAllDirty(); }
-        public virtual void SetAllDirty() { SetVerticesDirty(); SetMaterialDirty(); }
-        public virtual void SetVerticesDirty() { vertsDirty = true; if (!dirty.Contains(this)) dirty.Add(this); }
-        public virtual void SetMaterialDirty() { materialDirty = true; if (!dirty.Contains(this)) dirty.Add(this); }
+        protected override void OnEnable() { base.OnEnable(); SetVerticesDirty(); SetMaterialDirty(); }
+        public void SetVerticesDirty() { vertsDirty = true; if (!dirty.Contains(this)) dirty.Add(this); }
+        public void SetMaterialDirty() { materialDirty = true; if (!dirty.Contains(this)) dirty.Add(this); }
 
-        protected virtual void UpdateMaterial()
-        {
-            if (!IsActive()) return;
-            canvasRenderer.materialCount = 1;
-            canvasRenderer.SetMaterial(materialForRendering, 0);
-        }
-
-        protected virtual void OnPopulateMesh(VertexHelper vh)
-        {
-            var r = rectTransform.rect;
-            vh.Clear();
-            vh.AddVert(new Vector3(r.xMin, r.yMin), color, new Vector2(0, 0));
-            vh.AddVert(new Vector3(r.xMin, r.yMax), color, new Vector2(0, 1));
-            vh.AddVert(new Vector3(r.xMax, r.yMax), color, new Vector2(1, 1));
-            vh.AddVert(new Vector3(r.xMax, r.yMin), color, new Vector2(1, 0));
-            vh.AddTriangle(0, 1, 2);
-            vh.AddTriangle(2, 3, 0);
-        }
+        protected virtual void UpdateMaterial() { }
+        protected virtual void OnPopulateMesh(VertexHelper vh) { }
 
         internal static void RebuildDirty()
         {
@@ -90,59 +66,36 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         private float m_FillAmount = 1;
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
         public float fillAmount { get => m_FillAmount; set { m_FillAmount = Mathf.Clamp01(value); SetVerticesDirty(); } }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         private string m_Text = "";
         public virtual string text { get => m_Text; set { m_Text = value ?? ""; SetVerticesDirty(); } }
-        public int fontSize { get; set; } = 14;
+        public int fontSize { get; set; } = 16;
     }
 
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+    public class Selectable : UIBehaviour
     {
         private bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get; set; }
-        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
-        protected bool isPointerInside { get; private set; }
-        protected bool isPointerDown { get; private set; }
-
-        // Parent CanvasGroups can block interaction, as in Unity.
-        public virtual bool IsInteractable()
-        {
-            if (!m_Interactable) return false;
-            foreach (var g in GetComponentsInParent<CanvasGroup>())
-            {
-                if (!g.interactable) return false;
-                if (g.ignoreParentGroups) break;
-            }
-            return true;
-        }
-        public virtual void OnPointerDown(PointerEventData eventData) => isPointerDown = true;
-        public virtual void OnPointerUp(PointerEventData eventData) => isPointerDown = false;
-        public virtual void OnPointerEnter(PointerEventData eventData) => isPointerInside = true;
-        public virtual void OnPointerExit(PointerEventData eventData) => isPointerInside = false;
+        public bool IsInteractable() => m_Interactable;
     }
 
     public class Button : Selectable, IPointerClickHandler
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+        public ButtonClickedEvent onClick => m_OnClick;
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
+            if (!IsActive() || !IsInteractable()) return;
             m_OnClick.Invoke();
         }
     }
@@ -161,12 +114,12 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
+            if (!IsActive() || !IsInteractable()) return;
             isOn = !isOn;
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IPointerDownHandler
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         private float m_MinValue, m_MaxValue = 1, m_Value;
@@ -186,9 +139,8 @@ namespace UnityEngine.UI
             onValueChanged.Invoke(v);
         }
         // Like Unity: a press moves the handle to the pointer, along x over the slider's rect.
-        public override void OnPointerDown(PointerEventData eventData)
+        public void OnPointerDown(PointerEventData eventData)
         {
-            base.OnPointerDown(eventData);
             if (!IsActive() || !IsInteractable()) return;
             var r = ((RectTransform)transform).rect;
             value = Mathf.Lerp(m_MinValue, m_MaxValue, (eventData.position.x - transform.position.x - r.x) / r.width);
@@ -201,10 +153,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
-            public OptionData() { }
-            public OptionData(string text) { this.text = text; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
         }
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
 
@@ -214,8 +162,7 @@ namespace UnityEngine.UI
         public Text captionText { get; set; }
         public bool IsExpanded { get; private set; }
 
-        public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
-        public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+        public DropdownEvent onValueChanged => m_OnValueChanged;
         // Like Unity: ignored when unchanged or when there are no options; clamped to the options.
         public int value
         {
@@ -232,9 +179,7 @@ namespace UnityEngine.UI
         {
             if (captionText != null) captionText.text = m_Options.Count > 0 ? m_Options[Mathf.Clamp(m_Value, 0, m_Options.Count - 1)].text : "";
         }
-        public void AddOptions(List<OptionData> list) { m_Options.AddRange(list); RefreshShownValue(); }
-        public void AddOptions(List<string> list) { foreach (var s in list) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
-        public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
+        public void AddOptions(List<string> list) { foreach (var s in list) m_Options.Add(new OptionData { text = s }); RefreshShownValue(); }
 
         // Like Unity: the expanded dropdown shows a list with an item an option ("list/item0", ...);
         // clicking an item selects its option and closes the list.

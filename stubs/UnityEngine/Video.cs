@@ -12,15 +12,12 @@ namespace UnityEngine.Video
         public event ErrorEventHandler errorReceived;
 
         public string url { get; set; }
-        public bool isLooping { get; set; }
-        public RenderTexture targetTexture { get; set; }
-        public bool isPrepared { get; private set; }
         public bool isPlaying { get; private set; }
-        // Seconds: the file's size in bytes / 1000, at least one second.
-        public double length => File.Exists(url) ? System.Math.Max(1.0, new FileInfo(url).Length / 1000.0) : 0;
-        public double time { get; set; }
 
-        private bool preparing;
+        // Seconds: the file's size in bytes / 1000, at least one second.
+        private double length => File.Exists(url) ? System.Math.Max(1.0, new FileInfo(url).Length / 1000.0) : 0;
+        private double time;
+        private bool isPrepared, preparing;
         private int prepareFrame;
 
         // Answers on the next frame: prepareCompleted for an existing file, errorReceived for a missing one.
@@ -36,8 +33,6 @@ namespace UnityEngine.Video
             if (!isPrepared) { Prepare(); isPlaying = true; return; }
             isPlaying = true;
         }
-
-        public void Pause() => isPlaying = false;
 
         public void Stop()
         {
@@ -55,7 +50,7 @@ namespace UnityEngine.Video
                 if (!File.Exists(url))
                 {
                     isPlaying = false;
-                    errorReceived?.Invoke(this, "Can't open video file: " + url);
+                    errorReceived?.Invoke(this, "no file at " + url);
                     return;
                 }
                 isPrepared = true;
@@ -65,8 +60,8 @@ namespace UnityEngine.Video
             if (!isPlaying || !isPrepared) return;
             time += Time.unscaledDeltaTime;
             if (time < length - 1e-4) return;
-            if (isLooping) time = 0;
-            else { isPlaying = false; time = 0; }
+            isPlaying = false;
+            time = 0;
             loopPointReached?.Invoke(this);
         }
     }
