@@ -183,7 +183,7 @@ public class NodeTests
         ClickWorld(Map.AlliesObjects.OfType<AllyAttackSpaceshipBehaviour>().First().transform.position);
         Assert.Equal(new[] { 6f, 7f }, Rings().Select(r => r.MaxRadius).OrderBy(r => r));
 
-        Node<WeaponStructure>("Turret(Clone)").DestroyImmediate();
+        Node<WeaponStructure>("Turret").DestroyImmediate();
         Wait(0.1f);
         Assert.Single(Rings());
         Key(KeyCode.R);

@@ -13,7 +13,7 @@ public class StartTests
 
         StartMission("MISSION_1");
         var map = Game.Instance.map;
-        Assert.Equal(new[] { "Base", "Miner(Clone)", "Turret(Clone)" }, map.NodeStructures.Select(n => n.name));
+        Assert.Equal(new[] { "Base", "Miner", "Turret" }, map.NodeStructures.Select(n => n.name));
         Assert.Equal(2, map.AlliesObjects.OfType<AllyAttackSpaceshipBehaviour>().Count(s => s.defenseTarget == map.NodeStructures[0]));
         Assert.Single(map.NeutralObjects.OfType<ResourceObject>());
     }
