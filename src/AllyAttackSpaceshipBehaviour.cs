@@ -68,10 +68,11 @@ public class AllyAttackSpaceshipBehaviour : AttackSpaceshipBehaviour
     }
 
     /// <summary>
-    /// Switches to the new enemy only when it is nearer than the current target.
+    /// Switches to the new enemy only when it is a spaceship nearer than the current target.
     /// </summary>
     protected override void UpdateTarget(SpaceObjectBehaviour obj)
     {
+        if (!(obj is BaseSpaceshipBehaviour)) return;
         if (attackTarget == null ||
                 attackTarget != null &&
                 this.SqrDistance(obj) < this.SqrDistance(attackTarget))

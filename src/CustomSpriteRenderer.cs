@@ -76,4 +76,10 @@ public class CustomSpriteRenderer : MonoBehaviour
         
         meshFilter.mesh = mesh;
     }
+
+    void OnDestroy()
+    {
+        // The mesh made in InitMesh belongs to this renderer alone.
+        Destroy(meshFilter.mesh);
+    }
 }

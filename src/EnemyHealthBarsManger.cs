@@ -28,6 +28,12 @@ public class EnemyHealthBarsManger : BarsManger<SpaceObjectBehaviour>
         {
             Game.Instance.map.onEnemyAdded -= SubscribeHealthBar;
             Game.Instance.map.onEnemyRemoved -= UnsubscribeHealthBar;
+            // The ships that OnEnable subscribes again.
+            Game.Instance.map.EnemiesObjects.ForEach(s =>
+            {
+                if (s is BaseSpaceshipBehaviour)
+                    s.onHealthChanged -= UpdateBar;
+            });
         }
     }
 

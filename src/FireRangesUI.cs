@@ -45,11 +45,13 @@ public class FireRangesUI : MonoBehaviour
 
     private void Hide()
     {
-        // Map events are detached first, then every ring goes back to the pool.
+        // Map events are detached first, then every ring goes back to the pool and its weapon's
+        // upgrade handler is detached.
         Dispose();
         foreach (var range in ranges)
         {
             PoolManager.PushToPool(range.Value);
+            range.Key.onUpgradingFinished -= RedrawRange;
         }
         ranges.Clear();
     }

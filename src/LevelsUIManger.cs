@@ -88,7 +88,7 @@ public class LevelsUIManger : MonoBehaviour
     private void OnEnable()
     {
         MonoSingletone<Game>.Instance.map.onNodeBehaviourAdded += SubscribeLevelUI;
-        MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved += RemoveObjectUI; // just in case
+        MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved += UnsubscribeHealthBar;
         // Nodes the mission scene placed before the HUD was shown.
         MonoSingletone<Game>.Instance.map.NodeStructures.ForEach(SubscribeLevelUI);
     }
@@ -99,7 +99,7 @@ public class LevelsUIManger : MonoBehaviour
         if (MonoSingletone<Game>.Instance != null)
         {
             MonoSingletone<Game>.Instance.map.onNodeBehaviourAdded -= SubscribeLevelUI;
-            MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved -= RemoveObjectUI;
+            MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved -= UnsubscribeHealthBar;
         }
     }
 

@@ -63,6 +63,8 @@ public class MapPanel : UIPanel, IBeginDragHandler
 
         missionInfoPanel.onClose -= DeselectMission;
         missionInfoPanel.Hide();
+        // The hidden map keeps no selection, so the same mission can be chosen again when it shows.
+        DeselectMission();
     }
 
     private void SelectMission(MissionButton mb)

@@ -28,6 +28,12 @@ public class MineralsCounter : ResourceCounter
         {
             MonoSingletone<Game>.Instance.map.onNodeBehaviourAdded -= SubscribeMiner;
             MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved -= UnsubscribeMiner;
+
+            // OnEnable watches these structures again.
+            for (int i = 0; i < MonoSingletone<Game>.Instance.map.NodeStructures.Count; i++)
+            {
+                UnsubscribeMiner(MonoSingletone<Game>.Instance.map.NodeStructures[i]);
+            }
         }
     }
 

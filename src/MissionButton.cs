@@ -89,9 +89,8 @@ public class MissionButton : UIMultiGraphics, IPointerClickHandler, IPointerEnte
 
         for (int i = 0; i < outLinks.Count; i++)
         {
-            // The links take the colour the button had before this call, not the new one set
-            // below.
-            outLinks[i].SetColor(Color);
+            // The links take the colour that the button is given below.
+            outLinks[i].SetColor(interactable ? normalColor : disabledColor);
         }
 
         if (!isInteractable)

@@ -11,7 +11,7 @@ public class MultiImageButton : Button
 
     public void SetColor(Color color)
     {
-        if (graphics == null)
+        if (graphics == null || graphics.Length == 0)
         {
             graphics = GetComponentsInChildren<Graphic>();
         }

@@ -14,7 +14,7 @@ public class MultiImageSlider : Slider
     public void SetNonInteractable(bool value)
     {
         interactable = !value;
-        if (graphics == null)
+        if (graphics == null || graphics.Length == 0)
         {
             graphics = GetComponentsInChildren<Graphic>();
         }

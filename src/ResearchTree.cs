@@ -10,9 +10,9 @@ public class ResearchTree : MonoBehaviour
     {
         get
         {
-            // A serialized, non-empty array is used as is. When it is null, children are scanned
-            // once and cached. Buttons added later are not picked up.
-            if (m_researchButtons == null)
+            // A serialized, non-empty array is used as is. When it is null or empty, children are
+            // scanned and cached. Buttons added later are not picked up.
+            if (m_researchButtons == null || m_researchButtons.Length == 0)
             {
                 m_researchButtons = GetComponentsInChildren<ResearchButton>();
             }

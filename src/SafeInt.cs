@@ -10,10 +10,10 @@ public class SafeInt
 {
     [SerializeField] private int value;
     /// <summary>
-    /// Not serialized, so after deserialization the offset is 0 and the stored field is returned
-    /// unchanged.
+    /// Serialized with the stored field, so a deserialized value keeps its offset and decrypts to
+    /// the original number.
     /// </summary>
-    private int randomPart;
+    [SerializeField] private int randomPart;
 
     private void Encrypt(int int32)
     {

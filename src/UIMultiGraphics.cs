@@ -14,9 +14,9 @@ public class UIMultiGraphics : MonoBehaviour
     {
         get
         {
-            // Unless the array is assigned in the inspector, all child graphics are found on first
+            // Unless the array is filled in the inspector, all child graphics are found on first
             // use, including nested ones.
-            if (m_graphics == null)
+            if (m_graphics == null || m_graphics.Length == 0)
             {
                 m_graphics = GetComponentsInChildren<Graphic>();
             }

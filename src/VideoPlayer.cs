@@ -37,12 +37,13 @@ public class VideoPlayer : MonoSingletone<VideoPlayer>
     }
 
     /// <summary>
-    /// Reached from a click, the end of the clip or an error; end event and callback run before the
-    /// canvas hides.
+    /// Reached from a click, the end of the clip or an error; the canvas hides before the end event
+    /// and callback run, so a callback may start another video.
     /// </summary>
     public void Stop()
     {
         unityVideoPlayer.Stop();
+        videoCanvas.Hide();
         if (onVideoEnd != null)
         {
             onVideoEnd();
@@ -51,7 +52,6 @@ public class VideoPlayer : MonoSingletone<VideoPlayer>
         {
             after();
         }
-        videoCanvas.Hide();
     }
 
     protected override void Awake()

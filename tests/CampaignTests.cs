@@ -110,6 +110,14 @@ public class CampaignTests
         Click(INFO + "Close");
         Assert.False(Shown(MAP + "selection"));
         Assert.Equal(Cyan, first.Color);
+
+        // The map left with a mission chosen shows none when it comes back, and takes it again.
+        Click(C + "MISSION_1");
+        Click(MENU + "genericPanel/Back", 1);
+        OpenMap();
+        Assert.False(Shown(MAP + "selection"));
+        Click(C + "MISSION_1");
+        Assert.True(Shown(INFO + "Start"));
     }
 
     [Fact]

@@ -51,6 +51,22 @@ public class CombatTests
         Assert.True(far.Health < far.MaxHealth);
     }
 
+    [Fact]
+    public void AlliedShipsNeverTargetAnEnemyMissile()
+    {
+        Mission(false, true);
+        Spawn("missile", 5, -3);
+        var allies = Map.AlliesObjects.OfType<AllyAttackSpaceshipBehaviour>().ToList();
+        var missiles = 0;
+        for (var i = 0; i < 60; i++)
+        {
+            Wait(0.1f);
+            missiles += Map.EnemiesObjects.OfType<EnemyMissleSpaceObject>().Count();
+            Assert.DoesNotContain(allies, a => GameStart.Get(a, "attackTarget") is EnemyMissleSpaceObject);
+        }
+        Assert.True(missiles > 0);
+    }
+
     [Theory]
     [InlineData("laser", "laserShell", 1)]
     [InlineData("impulse", "impulseShell", 1)]

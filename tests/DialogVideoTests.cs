@@ -82,5 +82,12 @@ public class DialogVideoTests
         PlayerLoop.Frame();
         Assert.Equal((2, 3), (after, ends));
         Assert.False(Shown("/Canvas/Video"));
+
+        // A callback that plays the next video keeps the canvas for it.
+        player.Play(GameData.END_VIDEO, () => player.Play(GameData.END_VIDEO));
+        Click("/Canvas/Video");
+        Assert.True(Shown("/Canvas/Video") && unity.isPlaying);
+        Click("/Canvas/Video");
+        Assert.False(Shown("/Canvas/Video"));
     }
 }

@@ -176,12 +176,15 @@ namespace UnityEngine
             catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }
         }
 
-        // Null serialized fields of plain [Serializable] types get an instance, as Unity's serializer does.
+        // Null serialized fields of plain [Serializable] types get an instance, and arrays and lists an
+        // empty one, as Unity's serializer does.
         internal static void InitSerialized(object o, int depth)
         {
             if (depth > 7) return;
             foreach (var f in SerializedFields(o.GetType()))
-                if (f.GetValue(o) == null && IsPlain(f.FieldType) && f.FieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                if (f.GetValue(o) == null && (f.FieldType.IsArray || IsList(f.FieldType)) && Copyable(f.FieldType))
+                    f.SetValue(o, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : New(f.FieldType));
+                else if (f.GetValue(o) == null && IsPlain(f.FieldType) && f.FieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
                 {
                     var v = New(f.FieldType);
                     f.SetValue(o, v);
