@@ -23,8 +23,8 @@ public class CustomSpriteRenderer : MonoBehaviour
     const string REFLECTION_MAP_SHADER_NAME = "_ReflectionMap";
     static readonly int REFLECTION_MAP_SHADER_ID = Shader.PropertyToID(REFLECTION_MAP_SHADER_NAME);
     
-    const string REFLECTION_POWER_SHADER_VALUE = "_ReflectionPower";
-    static readonly int REFLECTION_POWER_SHADER_ID = Shader.PropertyToID(REFLECTION_POWER_SHADER_VALUE);
+    const string REFLECTION_POWER_SHADER_NAME = "_ReflectionPower";
+    static readonly int REFLECTION_POWER_SHADER_ID = Shader.PropertyToID(REFLECTION_POWER_SHADER_NAME);
 
     void Awake()
     {

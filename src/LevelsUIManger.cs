@@ -88,7 +88,7 @@ public class LevelsUIManger : MonoBehaviour
     private void OnEnable()
     {
         MonoSingletone<Game>.Instance.map.onNodeBehaviourAdded += SubscribeLevelUI;
-        MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved += UnsubscribeHealthBar;
+        MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved += UnsubscribeLevelUI;
         // Nodes the mission scene placed before the HUD was shown.
         MonoSingletone<Game>.Instance.map.NodeStructures.ForEach(SubscribeLevelUI);
     }
@@ -99,7 +99,7 @@ public class LevelsUIManger : MonoBehaviour
         if (MonoSingletone<Game>.Instance != null)
         {
             MonoSingletone<Game>.Instance.map.onNodeBehaviourAdded -= SubscribeLevelUI;
-            MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved -= UnsubscribeHealthBar;
+            MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved -= UnsubscribeLevelUI;
         }
     }
 
@@ -109,7 +109,7 @@ public class LevelsUIManger : MonoBehaviour
         node.onLevelChanged += UpdateLevelUI;
     }
 
-    private void UnsubscribeHealthBar(NodeBehaviour node)
+    private void UnsubscribeLevelUI(NodeBehaviour node)
     {
         node.onLevelChanged -= UpdateLevelUI;
         RemoveObjectUI(node);

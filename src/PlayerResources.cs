@@ -120,9 +120,9 @@ public class PlayerResources : ISavable
         Reset();
 
         // A null or "null" payload yields null here, and the foreach then throws.
-        var deserializeObject = JsonConvert.DeserializeObject<Dictionary<ResourceType, int>>(serializedData);
+        var savedResources = JsonConvert.DeserializeObject<Dictionary<ResourceType, int>>(serializedData);
 
-        foreach (var resource in deserializeObject)
+        foreach (var resource in savedResources)
         {
             if (resources.ContainsKey(resource.Key))
             {

@@ -15,8 +15,8 @@ public class SteppedProgressBar : UIProgressBar
         // then initStepLength + 2*defaultStepLength, clamped to 0..maxLength. Zero steps gives 0.
         int nSteps = (int)(normalizedValue / normStepProgress);
 
-        float halfStepLength = nSteps > 0 ? nSteps > 1 ? initStepLength + defaultStepLength*nSteps : initStepLength : 0;
+        float barLength = nSteps > 0 ? nSteps > 1 ? initStepLength + defaultStepLength*nSteps : initStepLength : 0;
 
-        barImage.rectTransform.sizeDelta = new Vector2(Mathf.Clamp(halfStepLength, 0, maxLength), barImage.rectTransform.sizeDelta.y);
+        barImage.rectTransform.sizeDelta = new Vector2(Mathf.Clamp(barLength, 0, maxLength), barImage.rectTransform.sizeDelta.y);
     }
 }

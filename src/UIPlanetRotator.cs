@@ -7,14 +7,14 @@ public class UIPlanetRotator : MonoBehaviour
     /// Static initialisation uses the const declared below; C# consts are compile-time, so the
     /// order is harmless.
     /// </summary>
-    private static readonly int PHASE_SHADER_ID = Shader.PropertyToID(PHASE_SHADER_VALUE);
+    private static readonly int PHASE_SHADER_ID = Shader.PropertyToID(PHASE_SHADER_NAME);
 
     public float speed;
 
     private UIMeshRenderer renderer;
     private MaterialPropertyBlock mpb;
 
-    private const string PHASE_SHADER_VALUE = "_Phase";
+    private const string PHASE_SHADER_NAME = "_Phase";
 
     private void Awake()
     {       
@@ -24,7 +24,7 @@ public class UIPlanetRotator : MonoBehaviour
         }
     }
 
-    private void UpdateSpeed()
+    private void UpdatePhase()
     {
         // Unscaled time keeps the planet turning while game time is paused.
         renderer.materialForRendering.SetFloat(PHASE_SHADER_ID, Time.unscaledTime * speed);
@@ -32,6 +32,6 @@ public class UIPlanetRotator : MonoBehaviour
 
     private void Update()
     {
-        UpdateSpeed();
+        UpdatePhase();
     }
 }
