@@ -48,11 +48,9 @@ public class CustomSpriteRenderer : MonoBehaviour
         var verts = new Vector3[sprite.vertices.Length];
         for (var i = 0; i < sprite.vertices.Length; i++)
         {
-            Vector3 v;
             // Sprite vertices are 2D, so z is fixed at zero and the mesh lies flat in the local XY
             // plane.
-            v = new Vector3(sprite.vertices[i].x, sprite.vertices[i].y, 0);
-            verts[i] = v;
+            verts[i] = new Vector3(sprite.vertices[i].x, sprite.vertices[i].y, 0);
         }
 
         mesh.vertices = verts;

@@ -15,8 +15,7 @@ public class EnemyHealthBarsManger : BarsManger<SpaceObjectBehaviour>
         // enemy added later.
         Game.Instance.map.EnemiesObjects.ForEach(s =>
         {
-            var ship = s as BaseSpaceshipBehaviour;
-            if (ship != null)
+            if (s is BaseSpaceshipBehaviour)
                 SubscribeHealthBar(s);
         });
         Game.Instance.map.onEnemyRemoved += UnsubscribeHealthBar;

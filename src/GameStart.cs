@@ -286,8 +286,7 @@ public static class GameStart
         Set(Get(info, "levelBar"), "iconsData", new[] { new LevelIconData { maxLevel = 10, iconPrefab = MissionScene.Prefab<LevelIcon>() } });
         Set(hud.objectMenu, "featureButtons", Enumerable.Range(0, 3).Select(i =>
         {
-            var index = i;
-            var b = Btn(hud.objectMenu, "feature" + i, null, () => hud.objectMenu.UseFeature(index));
+            var b = Btn(hud.objectMenu, "feature" + i, null, () => hud.objectMenu.UseFeature(i));
             b.GetComponentInChildren<Text>(true).gameObject.AddComponent<UITextLocalization>();
             return b;
         }).ToArray());

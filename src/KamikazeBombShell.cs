@@ -14,8 +14,7 @@ public class KamikazeBombShell : ShellBehaviour
     {
         base.Shoot(shellShooter, shootTarget, multiplier);
         ApplyDamage();
-        ExplosionEffect ps = PoolManager.GetFromPool(explosionPrefab, Game.Instance.map);
-        ps.Play(transform.position);
+        PoolManager.GetFromPool(explosionPrefab, Game.Instance.map).Play(transform.position);
     }
 
     /// <summary>

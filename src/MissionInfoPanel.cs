@@ -75,12 +75,10 @@ public class MissionInfoPanel : UIPanel
         if(NeedToShowNoticeDialog(selectedMission))
         {
             StringBuilder sb = new StringBuilder();
-            string line;
             for (int i = 0; i < selectedMission.recommendedResearches.Length; i++)
             {
                 // Each research is localized and printed in upper case, one list item per line.
-                line = string.Format(LIST_FORMAT, MonoSingletone<LocalizationManager>.Instance.Get(selectedMission.recommendedResearches[i].ToString()).ToUpper());
-                sb.Append(line);
+                sb.Append(string.Format(LIST_FORMAT, MonoSingletone<LocalizationManager>.Instance.Get(selectedMission.recommendedResearches[i].ToString()).ToUpper()));
             }
 
             MonoSingletone<UIController>.Instance.cautionPanel.Show(

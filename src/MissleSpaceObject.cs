@@ -13,8 +13,7 @@ public class MissleSpaceObject : SpaceObjectBehaviour
             IsDestroyed = true;
             if (destroyEffectPrefab != null)
             {
-                ExplosionEffect ps = PoolManager.GetFromPool(destroyEffectPrefab, Game.Instance.map);
-                ps.Play(transform.position);
+                PoolManager.GetFromPool(destroyEffectPrefab, Game.Instance.map).Play(transform.position);
             }
             missleShell.Explode();
         }
